@@ -1,0 +1,37 @@
+using UnityEngine;
+
+/// <summary>
+/// Slows a fast enough seal on contact; a seal below minSpeed triggers the wall sequence instead.
+/// </summary>
+public class ObstacleSlowdown : MonoBehaviour
+{
+	public float minSpeed;
+	private Obstacle _obs;
+
+	public float slowDownFactor = 0.7f;
+
+	private void Start()
+	{
+		this._obs = base.GetComponent<Obstacle>();
+		this.minSpeed = this._obs.minSpeed;
+	}
+
+	private void OnTriggerEnter(Collider other)
+	{
+		BabySeal component = other.gameObject.GetComponent<BabySeal>();
+		if (component == null)
+		{
+			return;
+		}
+		if (component.rigidBody.velocity.x < this.minSpeed)
+		{
+			Debug.LogError("Activate wall sequence");
+			component.HitWall();
+			return;
+		}
+		Vector3 velocity = component.rigidBody.velocity;
+		// E.g. vx 20 with factor 0.7 and modifier 1 becomes 14.
+		velocity.x = velocity.x * this.slowDownFactor * PlayerInventory.instance.GetResistanceModifier();
+		component.rigidBody.velocity = velocity;
+	}
+}

@@ -1,0 +1,28 @@
+using System.Collections;
+using UnityEngine;
+
+public class ObstacleSwitchSealSpriteTo : MonoBehaviour
+{
+	public SealPose sealPose;
+
+	/// <summary>
+	/// Sets the seal's pose when it enters the trigger.
+	/// </summary>
+	private void OnTriggerEnter(Collider other)
+	{
+		BabySeal component = other.gameObject.GetComponent<BabySeal>();
+		if (component != null)
+		{
+			component.SetSealPose(this.sealPose);
+		}
+	}
+
+	private IEnumerator HitWall(BabySeal seal)
+	{
+		yield return 0;
+		seal.SetSealPose(this.sealPose);
+		yield return 0;
+		seal.SetSealPose(SealPose.Air);
+		yield break;
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.UI;
+
+/// <summary>
+/// Start and Update are empty, so attaching this component has no effect.
+/// </summary>
+public class SyncVolumeToSoundManager : MonoBehaviour {
+	
+	void Start () {
+	}
+	
+	void Update () {
+	}
+}
