@@ -21,7 +21,7 @@ public class BabySealMainMenu : MonoBehaviour
         // Sets timeScale to 1 in case a pause or tutorial left it at 0.
         Time.timeScale = 1;
 
-        versionLabel.text = "v " + FLU.Platform.getAppVersion();
+        versionLabel.text = "v " + TelmeTra.TelmeTraPlatform.getAppVersion();
 
         BackButtonManager.Instance.OnBackButtonPressed(QuitGame);
     }

@@ -7,6 +7,7 @@ using UnityEngine;
 public class FetchTime : MonoBehaviour {
 
 	private const string TIME_SERVER = "pool.ntp.org";
+	public string timeServer = TIME_SERVER;
 
 	private TimeSpan? ntpError = null;
 	private static FetchTime instance;
@@ -30,7 +31,7 @@ public class FetchTime : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		GetNetworkTime(TIME_SERVER);
+		GetNetworkTime(timeServer);
 	}
 
 	/// <summary>
@@ -38,7 +39,7 @@ public class FetchTime : MonoBehaviour {
 	/// </summary>
 	void OnApplicationPause(bool paused) {
 		if (!paused) {
-			GetNetworkTime(TIME_SERVER);
+			GetNetworkTime(timeServer);
 		}
 	}
 

@@ -81,16 +81,24 @@ public class FetchTimeThread {
 		// Only the first resolved address is tried, on the NTP port 123.
 		IPEndPoint ipEndPoint = new IPEndPoint(addresses[0], 123);
 		Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-		socket.Connect(ipEndPoint);
 		byte[] ntpData = new byte[48];
-		ntpData[0] = 0x1B;
-		for (int i = 1; i < 48; i++) {
-			ntpData[i] = 0;
+		try {
+			socket.Connect(ipEndPoint);
+			ntpData[0] = 0x1B;
+			for (int i = 1; i < 48; i++) {
+				ntpData[i] = 0;
+			}
+			socket.Send(ntpData);
+			// Limits the wait for the reply to 1.5 seconds.
+			socket.ReceiveTimeout = 1500;
+			socket.Receive(ntpData);
+		} catch (SocketException e) {
+			Debug.LogError ("FetchTimeThread.Run() stop SOCKET EXCEPTION: " + e.ErrorCode);
+			socket.Close();
+			this.result = DateTime.MinValue;
+			this.nonClobberResult = DateTime.MinValue;
+			return;
 		}
-		socket.Send(ntpData);
-		// Limits the wait for the reply to 1.5 seconds.
-		socket.ReceiveTimeout = 1500;
-		socket.Receive(ntpData);
 		byte offsetTransmitTime = 40;
 		ulong intPart = 0;
 		ulong fractPart = 0;

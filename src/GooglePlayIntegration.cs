@@ -78,20 +78,41 @@ public class GooglePlayIntegration : MonoBehaviour
 		}
 	}
 	
-	private void Authenticate()
+	private void Authenticate(bool showAchievements = false)
 	{
+		Social.localUser.Authenticate((bool success) => {
+			loggedIn = success;
+			authenticationFailed = !success;
+			if (success) {
+				PlayerPrefs.SetInt(HasLoggedIn, 1);
+				if (showAchievements) {
+					Social.ShowAchievementsUI();
+				}
+			}
+		});
 	}
 	
 	public void PressedUIButton()
 	{
+		if (loggedIn) {
+			Social.ShowAchievementsUI();
+		} else {
+			Authenticate(true);
+		}
 	}
 	
 	private void UnlockAchievement(AchievementInfo achievementKey)
 	{
+		if (loggedIn) {
+			Social.ReportProgress(achievementKey.GooglePlayID, 100.0, (bool success) => {});
+		}
 	}
 	
 	private void IncrementAchievement(AchievementInfo achievementKey)
 	{
+		if (loggedIn) {
+			GooglePlayGames.PlayGamesPlatform.Instance.IncrementAchievement(achievementKey.GooglePlayID, 1, (bool success) => {});
+		}
 	}
 	
 	public void EndOfRunDistance(int distance)
@@ -148,5 +169,8 @@ public class GooglePlayIntegration : MonoBehaviour
 	
 	public void HitFatBird(bool didHitThisRun)
 	{
+		consecutiveBirdHits = didHitThisRun ? consecutiveBirdHits + 1 : 0;
+		if (consecutiveBirdHits >= AchievementKeys.FAT_BIRD.NumSteps)
+			UnlockAchievement(AchievementKeys.FAT_BIRD);
 	}
 }

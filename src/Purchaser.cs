@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using UnityEngine.Purchasing;
-using UnityEngine.SocialPlatforms;
 
 public class Purchaser : MonoBehaviour, IStoreListener
 {

@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityEngine.Audio;
-using UnityEngine.UI;
 
 /// <summary>
 /// Start and Update are empty, so attaching this component has no effect.
