@@ -97,6 +97,7 @@ public enum UpgradeItemType
 	BombPower,
 	CashFreq,
 	TPMPower,
+	Launched,
 	Invalid
 }
 

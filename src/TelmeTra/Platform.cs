@@ -1,0 +1,9 @@
+namespace TelmeTra {
+	public enum Platform
+	{
+		NONE,
+		GOOGLE,
+		AMAZON,
+		IOS
+	}
+}
