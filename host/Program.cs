@@ -1,0 +1,137 @@
+// The start: builds the scene, runs frames paced to the clock, takes commands from standard input
+// and prints the visible widgets. It does the engine's part and no more.
+using System;
+using System.Collections.Concurrent;
+using System.Globalization;
+using System.Threading;
+using UnityEngine;
+
+public static class Program
+{
+	public static void Main(string[] args)
+	{
+		PlayerPrefs.filePath = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE") ?? "game.playerprefs";
+		Engine.deviceSettings["getAppVersion"] = "1.0";
+		Engine.deviceSettings["getAppID"] = "launchgame";
+		Engine.deviceSettings["getLanguage"] = "en";
+		Engine.deviceSettings["getCountry"] = "US";
+
+		Engine.BeginLoad();
+		SceneWorld.Build();
+		SceneUI.Build();
+		SceneWorld.Link();
+		SceneUI.Link();
+		Kit.Activate();
+
+		BlockingCollection<string> commands = new BlockingCollection<string>();
+		Thread reader = new Thread(() => {
+			string line;
+			while ((line = Console.In.ReadLine()) != null) {
+				commands.Add(line);
+			}
+			commands.CompleteAdding();
+		});
+		reader.IsBackground = true;
+		reader.Start();
+
+		while (!Engine.quitRequested) {
+			string line;
+			if (commands.TryTake(out line)) {
+				Run(line.Trim());
+			} else if (commands.IsCompleted) {
+				Application.Quit();
+			} else {
+				Engine.RunFor(1f / 60f);
+			}
+		}
+		PlayerPrefs.Save();
+		Console.Out.Flush();
+		Environment.Exit(0);
+	}
+
+	static void Run(string line)
+	{
+		string[] words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0 || words[0].StartsWith("#")) {
+			return;
+		}
+		Console.WriteLine("> " + line);
+		try {
+			switch (words[0]) {
+			case "send":
+				GameObject target = GameObject.Find(words[1]);
+				if (target == null) {
+					Console.WriteLine("no active object " + words[1]);
+				} else if (words.Length > 3) {
+					target.SendMessage(words[2], Argument(words[3]));
+				} else {
+					target.SendMessage(words[2]);
+				}
+				break;
+			case "key": Engine.KeyPress(Key(words[1])); break;
+			case "hold": Engine.KeyHold(Key(words[1])); break;
+			case "up": Engine.KeyRelease(Key(words[1])); break;
+			case "swipe": Engine.Swipe(new Vector2(Number(words[1]), Number(words[2]))); break;
+			case "wait": Engine.RunFor(Number(words[1])); return;
+			case "screen": PrintScreen(); return;
+			case "quit": Application.Quit(); return;
+			default: Console.WriteLine("unknown command " + words[0]); return;
+			}
+		} catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException) {
+			Console.WriteLine("bad command: " + line);
+		}
+		Engine.Frame();
+	}
+
+	static KeyCode Key(string name)
+	{
+		return (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
+	}
+
+	static float Number(string text)
+	{
+		return float.Parse(text, CultureInfo.InvariantCulture);
+	}
+
+	static object Argument(string text)
+	{
+		int i;
+		float f;
+		if (int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out i)) return i;
+		if (float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out f)) return f;
+		return text;
+	}
+
+	/// <summary>Each active panel, with the active labels (text) and sprites (name) that it draws.</summary>
+	static void PrintScreen()
+	{
+		Console.WriteLine("--- screen ---");
+		foreach (UIPanel panel in UnityEngine.Object.FindObjectsOfType(typeof(UIPanel))) {
+			if (!panel.enabled || panel.alpha <= 0.01f) {
+				continue;
+			}
+			string header = "[" + panel.name + "]";
+			foreach (UIWidget widget in panel.GetComponentsInChildren<UIWidget>()) {
+				if (!widget.enabled || widget.alpha <= 0.01f || widget.GetComponentInParent<UIPanel>() != panel) {
+					continue;
+				}
+				UILabel label = widget as UILabel;
+				UISprite sprite = widget as UISprite;
+				string line = null;
+				if (label != null && !string.IsNullOrEmpty(label.text)) {
+					line = "  " + label.name + ": " + label.text.Replace("\n", " / ");
+				} else if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) {
+					line = "  " + sprite.name + " <" + sprite.spriteName + ">";
+				}
+				if (line != null) {
+					if (header != null) {
+						Console.WriteLine(header);
+						header = null;
+					}
+					Console.WriteLine(line);
+				}
+			}
+		}
+		Console.WriteLine("--- end ---");
+	}
+}
