@@ -9,6 +9,22 @@ using System.Text;
 /// </summary>
 public static class GameRun
 {
+	/// <summary>A PlayerPrefs line of the engine stand-in's file: an int value.</summary>
+	public static string Int(string key, int value)
+	{
+		return "i\t" + key + "\t" + value + "\n";
+	}
+
+	/// <summary>Every tutorial marked as seen, so a run is not paused by them.</summary>
+	public static string TutorialsSeen()
+	{
+		StringBuilder lines = new StringBuilder();
+		foreach (Tutorial tutorial in GameConstants.tutorials.Values) {
+			lines.Append(Int(tutorial.pref, 1));
+		}
+		return lines.ToString();
+	}
+
 	public static string NewPrefs(string lines = "")
 	{
 		string path = Path.Combine(Path.GetTempPath(), "seal-" + Guid.NewGuid().ToString("N") + ".playerprefs");
