@@ -727,6 +727,8 @@ public class BabySealControls : MonoBehaviour
         hudObject.SetActive(true);
         pauseObject.SetActive(false);
         BabySealHud.instance.contents.SetActive(true);
+        // Resumed by a button, the pause's back handler would otherwise swallow the next back press.
+        BackButtonManager.Instance.OnPopupBackButtonPressed(null);
 
     }
 

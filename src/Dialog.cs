@@ -193,6 +193,9 @@ public class Dialog : MonoBehaviour {
 			return;
 		}
 
+		// A dialog closed by its button no longer answers the back button.
+		BackButtonManager.Instance.OnPopupBackButtonPressed(null);
+
 		if(action != null)
 			action();
 

@@ -198,8 +198,9 @@ public static class GameConstants
 
 	/* World */
 
-	// Calls of SealIncoming before an obstacle under the lights is hit.
-	public const int framesToHit = 3;
+	// Calls of SealIncoming before an obstacle under the lights is hit (a boosting seal passes a
+	// penguin in two or three frames).
+	public const int framesToHit = 1;
 	public const float gaybotDuration = 5f;
 	// Local x a start obstacle runs to before it may be put away off screen.
 	public const float startingObstacleTravelDistance = 1500f;

@@ -166,8 +166,6 @@ public class GameOverHUD : MonoBehaviour {
 		// Labels are set again after the sequence because skipping can cut a count-up short.
 		int distance = curDistance;
 
-		BabySealHud.instance.CheckScore(distance);
-
 		int bestDistance = PlayerInventory.instance.GetBestDistance();
 		distanceLabel.text = distance + " M";
 		if(distance > bestDistance)

@@ -605,8 +605,9 @@ public class ObstacleManager : MonoBehaviour
 			 foreach (Obstacle o in pairs.Value)
 			 {
 				// Anything more than 12 units behind or 10 units ahead of the seal is parked and
-				// hidden but stays in the used list until reclaimed.
-				if ((o.gameObject.activeSelf && o.transform.position.x  < BabySeal.instance.transform.position.x - 12) || (o.transform.position.x  > BabySeal.instance.transform.position.x + 10))
+				// hidden but stays in the used list until reclaimed. A character holding the seal is
+				// kept until its event ends: the event's ending runs on it.
+				if (!o.isHolding && ((o.gameObject.activeSelf && o.transform.position.x  < BabySeal.instance.transform.position.x - 12) || (o.transform.position.x  > BabySeal.instance.transform.position.x + 10)))
                 {
                     if (o.name.Contains("Ice")) {
                         Debug.LogError("Update disabled");

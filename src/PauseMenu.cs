@@ -77,13 +77,10 @@ public class PauseMenu : MonoBehaviour {
 	}
 
     /// <summary>
-    /// ShowPanel's default hides all panels, which also hides this menu; HUD is then added on top
-    /// without hiding.
+    /// Resumes through the controls, which bring back the buttons and HUD contents PauseGame hid.
     /// </summary>
     public void ResumeGame() {
-		Time.timeScale = 1;
-		PanelManager.instance.ShowPanel(PanelType.GameControls);
-		PanelManager.instance.ShowPanel(PanelType.HUD, false);
+		BabySealControls.instance.ResumeGame();
 	}
 
 	public void RestartGame() {

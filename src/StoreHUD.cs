@@ -200,7 +200,7 @@ public class StoreHUD : MonoBehaviour {
 	}
 	
 	public void Repose() {
-		if(upgradeItems == null) {
+		if(upgradeItems == null || upgradeItems.Length == 0) {
 			return;	
 		}
 		upgradeGrid.GetComponent<UICenterOnChild>().enabled = true;

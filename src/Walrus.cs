@@ -24,10 +24,10 @@ public class Walrus : MonoBehaviour
 	public float hitDelay = 0.1f;
 
 	/// <summary>
-	/// A swing weaker than this misses the seal. The controls pass fill * 1000, so 50 is a bar
-	/// under 5%.
+	/// A swing weaker than this misses the seal. The controls pass fill * 1000, so 100 is a bar
+	/// under 10%: a release at once after the press misses even when that frame is slow.
 	/// </summary>
-	public float missPower = 50f;
+	public float missPower = 100f;
 
 	private bool hasSwung;
 	private float swingX;
