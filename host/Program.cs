@@ -11,17 +11,7 @@ public static class Program
 	public static void Main(string[] args)
 	{
 		PlayerPrefs.filePath = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE") ?? "game.playerprefs";
-		Engine.deviceSettings["getAppVersion"] = "1.0";
-		Engine.deviceSettings["getAppID"] = "launchgame";
-		Engine.deviceSettings["getLanguage"] = "en";
-		Engine.deviceSettings["getCountry"] = "US";
-
-		Engine.BeginLoad();
-		SceneWorld.Build();
-		SceneUI.Build();
-		SceneWorld.Link();
-		SceneUI.Link();
-		Kit.Activate();
+		Load();
 
 		BlockingCollection<string> commands = new BlockingCollection<string>();
 		Thread reader = new Thread(() => {
@@ -49,7 +39,26 @@ public static class Program
 		Environment.Exit(0);
 	}
 
-	static void Run(string line)
+	/// <summary>Builds the scene and wakes it. A test may call it (and Run) to host the game in its own process.</summary>
+	public static void Load()
+	{
+		Engine.deviceSettings["getAppVersion"] = "1.0";
+		Engine.deviceSettings["getAppID"] = "launchgame";
+		Engine.deviceSettings["getLanguage"] = "en";
+		Engine.deviceSettings["getCountry"] = "US";
+		Engine.deviceSettings["ACTION_SEND"] = "android.intent.action.SEND";
+		Engine.deviceSettings["EXTRA_SUBJECT"] = "android.intent.extra.SUBJECT";
+		Engine.deviceSettings["EXTRA_TEXT"] = "android.intent.extra.TEXT";
+
+		Engine.BeginLoad();
+		SceneWorld.Build();
+		SceneUI.Build();
+		SceneWorld.Link();
+		SceneUI.Link();
+		Kit.Activate();
+	}
+
+	public static void Run(string line)
 	{
 		string[] words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0 || words[0].StartsWith("#")) {
@@ -59,7 +68,7 @@ public static class Program
 		try {
 			switch (words[0]) {
 			case "send":
-				GameObject target = GameObject.Find(words[1]);
+				GameObject target = Target(words[1]);
 				if (target == null) {
 					Console.WriteLine("no active object " + words[1]);
 				} else if (words.Length > 3) {
@@ -72,6 +81,8 @@ public static class Program
 			case "hold": Engine.KeyHold(Key(words[1])); break;
 			case "up": Engine.KeyRelease(Key(words[1])); break;
 			case "swipe": Engine.Swipe(new Vector2(Number(words[1]), Number(words[2]))); break;
+			case "pause": Engine.ApplicationPause(true); break;
+			case "resume": Engine.ApplicationPause(false); break;
 			case "wait": Engine.RunFor(Number(words[1])); return;
 			case "screen": PrintScreen(); return;
 			case "quit": Application.Quit(); return;
@@ -81,6 +92,21 @@ public static class Program
 			Console.WriteLine("bad command: " + line);
 		}
 		Engine.Frame();
+	}
+
+	/// <summary>An active object by name or path; "name#n" is the n-th active object of that name (the store's rows share one).</summary>
+	static GameObject Target(string name)
+	{
+		int hash = name.LastIndexOf('#'), n;
+		if (hash < 0 || !int.TryParse(name.Substring(hash + 1), out n)) {
+			return GameObject.Find(name);
+		}
+		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType(typeof(GameObject))) {
+			if (go.name == name.Substring(0, hash) && --n == 0) {
+				return go;
+			}
+		}
+		return null;
 	}
 
 	static KeyCode Key(string name)
@@ -107,7 +133,9 @@ public static class Program
 	{
 		Console.WriteLine("--- screen ---");
 		foreach (UIPanel panel in UnityEngine.Object.FindObjectsOfType(typeof(UIPanel))) {
-			if (!panel.enabled || panel.alpha <= 0.01f) {
+			// A panel slid a whole screen away (an event display after its slide out) is not seen.
+			Vector3 at = panel.transform.localPosition;
+			if (!panel.enabled || panel.alpha <= 0.01f || Mathf.Abs(at.x) >= 2000f || Mathf.Abs(at.y) >= 1500f) {
 				continue;
 			}
 			string header = "[" + panel.name + "]";

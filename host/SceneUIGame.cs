@@ -72,6 +72,7 @@ public static partial class SceneUI
 		Label(lights, "LightsCaption", "NORTHERN LIGHTS", 0f, 60f);
 		northernLightsFlasher = lights.AddComponent<NorthernLightsFlasher>();
 		northernLightsFlasher.mainFill = Sprite(lights, "LightsFill", "lights_fill");
+		hud.northernLightsSlider.foregroundWidget = northernLightsFlasher.mainFill;
 		northernLightsFlasher.flasher = Sprite(lights, "LightsFlash", "lights_flash");
 		northernLightsFlasher.flasher.alpha = 0f;
 
@@ -113,6 +114,8 @@ public static partial class SceneUI
 		pauseMenu.soundSprite = Sprite(go, "SoundButton", GameConstants.SPRITE_SoundOn, 300f, 300f);
 		Button(go, "ResumeButton", "RESUME", 0f, 50f);
 		Button(go, "RestartButton", "RESTART", 0f, -150f);
+		Button(go, "LightsButton", "LIGHTS", -750f, -550f);
+		Button(go, "DiveButton", "DIVE", 750f, -550f);
 		pauseMenu.challengePanel = Challenge(go, 0f, -450f);
 	}
 

@@ -250,7 +250,7 @@ public static partial class SceneWorld
 			info.clubType = type;
 			info.clubName = type.ToString();
 			info.displayName = Words(type.ToString());
-			info.clubDescription = "The walrus swings a " + Words(type.ToString()).ToLower() + ".";
+			info.clubDescription = "The walrus swings the " + Words(type.ToString()).ToLower() + ".";
 			info.unlockDescription = "Available in the store.";
 			info.clubPrice = i == 0 ? 0 : 300 + 150 * i;
 			info.unlockCondition = UnlockCondition.None;

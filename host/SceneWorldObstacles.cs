@@ -91,7 +91,9 @@ public static partial class SceneWorld
 	{
 		ObstacleManager m = At(Obj(name, world), 0f, y).AddComponent<ObstacleManager>();
 		m.spawnFromTerrainManager = terrain;
-		m.usesSafeDrop = terrain;
+		// No safe drops: the strip is all land, and a safe-drop manager skips its Update, which puts
+		// away what the seal has passed (a character left out blocks every later character and poacher).
+		m.usesSafeDrop = false;
 		m.chanceToSpawn = chance;
 		m.incDistToCheck = step;
 		List<ObstacleProbabilities> list = new List<ObstacleProbabilities>();
@@ -163,13 +165,15 @@ public static partial class SceneWorld
 		Sound(wall, GameConstants.SOUND_Bounce);
 
 		Obstacle poacher = Ob("PoacherUnarmed", ObstacleType.PoacherUnarmed, 2, 100f, 160f, "poacher", -50f, 0f);
-		Explode(poacher, ObstacleExplode.ForceCombineMode.Catch, 0f, 0f);
 		Animate(poacher, poachers);
 		With<ObstacleRun>(poacher).runsWhenDead = true;
 		With<TackleDeadSeal>(poacher);
 		With<ObstacleRandomize>(poacher);
 		Sound(poacher, GameConstants.SOUND_GunShot);
 		Tutorial(poacher, TutorialTrigger.Poacher);
+		// The catch comes last: the end sequence puts the poacher away, and the hit's animation,
+		// sound and tutorial cannot start on a put-away object.
+		Explode(poacher, ObstacleExplode.ForceCombineMode.Catch, 0f, 0f);
 
 		Obstacle groundCoins = Collection("GroundCoins");
 
@@ -212,11 +216,18 @@ public static partial class SceneWorld
 		airObstacles.minHeight = 300f;
 		airObstacles.maxHeight = 1400f;
 
-		// The special characters, laid on the ground; their chance comes from the upgrades.
-		eventObstacles = Manager("EventObstacleManager", 0f, true, 0.05f, 400f,
-			Character("Addison", ObstacleType.Addison, SealState.Addison), 1f,
-			Character("Crad", ObstacleType.Crad, SealState.Crad), 1f,
-			Character("October", ObstacleType.October, SealState.October), 1f);
+		// The special characters, laid on the ground; their chance comes from the upgrades. The
+		// environment variable EVENT_CHARACTERS (names, e.g. "Crad") keeps only those in the table,
+		// so a test meets the character it plays.
+		string only = System.Environment.GetEnvironmentVariable("EVENT_CHARACTERS");
+		List<object> characters = new List<object>();
+		foreach (SealState state in new[] { SealState.Addison, SealState.Crad, SealState.October }) {
+			if (string.IsNullOrEmpty(only) || only.Contains(state.ToString())) {
+				characters.Add(Character(state.ToString(), (ObstacleType)System.Enum.Parse(typeof(ObstacleType), state.ToString()), state));
+				characters.Add(1f);
+			}
+		}
+		eventObstacles = Manager("EventObstacleManager", 0f, true, 0.05f, 400f, characters.ToArray());
 		eventObstacles.isEventManager = true;
 		seal.eventObstacleManager = eventObstacles;
 
@@ -242,6 +253,27 @@ public static partial class SceneWorld
 		fatBirdObstacles.initialObstacle = fat;
 		Sound(fat, GameConstants.SOUND_BabySealOoh, true);
 		Tutorial(fat, TutorialTrigger.FatBird);
+
+		// INITIAL_OBSTACLE (an obstacle prefab's name, e.g. "Hole") puts a copy of that prefab in
+		// the fat bird's place, the one spot every full launch meets (at local x 400 of the other
+		// managers it would sit beside the seal, under the launch or below the air heights): the
+		// initial obstacle of the fat bird's manager, while the fat bird sits the run out. A runner
+		// stands still there: the seal sits still until the launch.
+		string initial = System.Environment.GetEnvironmentVariable("INITIAL_OBSTACLE");
+		foreach (ObstacleManager m in new[] { terrainObstacles, airObstacles }) {
+			foreach (ObstacleProbabilities p in m.probabilities) {
+				if (p.obstaclePrefab.name == initial) {
+					Obstacle copy = (Obstacle)Object.Instantiate(p.obstaclePrefab);
+					copy.transform.parent = fatBirdObstacles.transform;
+					copy.gameObject.SetActive(false);
+					ObstacleRun run = copy.GetComponent<ObstacleRun>();
+					if (run != null) run.enabled = false;
+					fatBirdObstacles.initialObstacle = copy;
+					fat.col.enabled = false;
+					fat.sprite.enabled = false;
+				}
+			}
+		}
 	}
 
 	static Obstacle Penguin(string name, ObstacleType type, string spriteName, float x, float y)
@@ -288,7 +320,8 @@ public static partial class SceneWorld
 
 	static Obstacle Character(string name, ObstacleType type, SealState state)
 	{
-		Obstacle o = Ob(name, type, 1, 160f, 220f, name.ToLower() + "_run_01", -50f, 40f);
+		// A tall catch box: the seal mostly bounces low over the ground when it reaches a character.
+		Obstacle o = Ob(name, type, 1, 160f, 600f, name.ToLower() + "_run_01", -50f, 40f);
 		o.isCharacter = true;
 		With<StartSpecialEvent>(o).eventTag = state;
 		With<ObstacleRun>(o);

@@ -28,7 +28,9 @@ public static partial class SceneWorld
 		cameraFollow.smoothingY = 5f;
 		cameraFollow.minY = -9.6f;
 		cameraFollow.startingMin = -9.6f;
-		cameraFollow.maxY = 40f;
+		// The camera climbs no higher than this, so its view tops out at world y 4 (height 19, where
+		// the sky tracker takes over) when zoomed out.
+		cameraFollow.maxY = 0f;
 		cameraFollow.smoothingZoom = 3f;
 		cameraFollow.minZoom = 2f;
 		cameraFollow.maxZoom = 4f;
@@ -233,6 +235,8 @@ public static partial class SceneWorld
 	{
 		GameObject go = Obj("PoacherEndSequence", world);
 		poacherEndSequence = go.AddComponent<PoacherEndSequence>();
+		// Its own panel, as NGUI draws a widget only under one: the poacher's sprites are seen.
+		go.AddComponent<UIPanel>();
 		poacherEndSequence.offset = new Vector3(-3f, 0f, 0f);
 		poacherEndSequence.speed = 3f;
 		poacherEndSequence.runAwaySpeed = 2f;

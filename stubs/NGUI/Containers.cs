@@ -12,11 +12,16 @@ public class UIPanel : MonoBehaviour
 public class UISlider : MonoBehaviour
 {
 	float mValue = 1f;
+	// The filled sprite that shows the value, as NGUI's slider fills its foreground.
+	public UISprite foregroundWidget;
 
 	public float value
 	{
 		get { return mValue; }
-		set { mValue = Mathf.Clamp01(value); }
+		set {
+			mValue = Mathf.Clamp01(value);
+			if (foregroundWidget != null) foregroundWidget.fillAmount = mValue;
+		}
 	}
 }
 
