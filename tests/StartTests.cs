@@ -13,7 +13,7 @@ public class StartTests
 	public void StartReachesTheMainMenuAndTriesTheIntroOnTheFirstLaunchOnly()
 	{
 		string prefs = GameRun.NewPrefs();
-		string first = GameRun.Play("wait 3\nscreen", prefs);
+		string first = GameRun.Play("wait 5\nscreen", prefs);
 		string menu = Screen(first);
 		Assert.Contains("[MainMenu]", menu);
 		Assert.Contains("Version: v 1.0", menu);
@@ -21,7 +21,7 @@ public class StartTests
 		Assert.Contains("PlayFullScreenMovie intro.mp4", first);
 		Assert.Contains("FetchTimeThread.Run() stop NORMAL", first);
 
-		string second = GameRun.Play("wait 3\nscreen", prefs);
+		string second = GameRun.Play("wait 5\nscreen", prefs);
 		Assert.Contains("[MainMenu]", Screen(second));
 		Assert.DoesNotContain("intro.mp4", second);
 	}
@@ -30,7 +30,7 @@ public class StartTests
 	public void QuitFromTheMenuEndsTheProgramAfterConfirming()
 	{
 		Stopwatch clock = Stopwatch.StartNew();
-		string output = GameRun.Play("wait 3\nsend MainMenu QuitGame\nwait 0.5\nsend Dialog ConfirmButton\nwait 60\nscreen");
+		string output = GameRun.Play("wait 5\nsend MainMenu QuitGame\nwait 0.5\nsend Dialog ConfirmButton\nwait 60\nscreen");
 		Assert.True(clock.Elapsed.TotalSeconds < 40);
 		Assert.DoesNotContain("--- screen ---", output);
 	}
@@ -38,14 +38,14 @@ public class StartTests
 	[Fact]
 	public void BackButtonOnTheMenuAsksToQuit()
 	{
-		string output = GameRun.Play("wait 3\nkey Escape\nwait 0.5\nscreen");
+		string output = GameRun.Play("wait 5\nkey Escape\nwait 0.5\nscreen");
 		Assert.Contains("Are you sure you wish to quit?", Screen(output));
 	}
 
 	[Fact]
 	public void WithoutATimeServerTheFetchFailsAndTheGameGoesOn()
 	{
-		string output = GameRun.Play("wait 3\nscreen", null, "127.0.0.2");
+		string output = GameRun.Play("wait 5\nscreen", null, "127.0.0.2");
 		Assert.Contains("FetchTimeThread.Run() stop SOCKET EXCEPTION", output);
 		Assert.Contains("[MainMenu]", Screen(output));
 	}

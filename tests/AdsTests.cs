@@ -1,0 +1,144 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+using Xunit;
+
+public class AdsTests
+{
+	static string Screen(string output, int nth = 1)
+	{
+		int start = -1;
+		for (int i = 0; i < nth; i++) {
+			start = output.IndexOf("--- screen ---", start + 1);
+		}
+		return output.Substring(start, output.IndexOf("--- end ---", start) - start);
+	}
+
+	static string Text(string key, string value)
+	{
+		return "s\t" + key + "\t" + value + "\n";
+	}
+
+	static string Date(DateTime date)
+	{
+		return date.ToBinary().ToString();
+	}
+
+	/// <summary>The values of the PlayerPrefs file the start saved on quit.</summary>
+	static Dictionary<string, string> Prefs(string path)
+	{
+		Dictionary<string, string> prefs = new Dictionary<string, string>();
+		foreach (string line in File.ReadAllLines(path)) {
+			string[] parts = line.Split('\t');
+			if (parts.Length == 3) {
+				prefs[parts[1]] = parts[2];
+			}
+		}
+		return prefs;
+	}
+
+	/// <summary>The notifications handed to the Android bridge, from the JSON printed after the marker.</summary>
+	static JsonElement Notifications(string output, string after)
+	{
+		const string call = "setNotifications(\"";
+		int start = output.IndexOf(call, output.IndexOf(after)) + call.Length;
+		string json = output.Substring(start, output.IndexOf("\", <currentActivity>)", start) - start);
+		return JsonDocument.Parse(json).RootElement;
+	}
+
+	const string StartRun = "wait 5\nsend MainMenu PlayClicked\nwait 1.5\nscreen\n";
+
+	[Fact]
+	public void AVideoOnANewDayPaysTheBonusAndHidesTheButton()
+	{
+		string prefs = GameRun.NewPrefs(GameRun.TutorialsSeen() + GameRun.Int("coins", 100)
+			+ GameRun.Int(GameConstants.PREF_DAILY_VIDEO_AMOUNT, 10)
+			+ Text(GameConstants.PREF_DAILY_VIDEO_DATE, Date(DateTime.Now.AddDays(-1))));
+		string output = GameRun.Play(StartRun
+			+ "send Controls WatchAdButton\nsend Dialog ConfirmButton\npause\nwait 0.5\nresume\nwait 1.5\nscreen\nquit", prefs);
+
+		// Yesterday's full count was cleared, so the button shows at the start of the run.
+		Assert.Contains("WatchAdButton: WATCH AD FOR COINS", Screen(output));
+		string reward = Screen(output, 2);
+		Assert.Contains("Title: Bonus Coins", reward);
+		Assert.Contains("Amount: " + GameConstants.videoRewardAmount, reward);
+		Assert.DoesNotContain("WatchAdButton", reward);
+		// A pause while the video plays leaves the notifications alone.
+		string paused = output.Substring(output.IndexOf("> pause"), output.IndexOf("> resume") - output.IndexOf("> pause"));
+		Assert.DoesNotContain("setNotifications", paused);
+		// After the video closes the offer wall's balance is fetched and spent.
+		int closed = output.IndexOf("[MoPub] rewarded video closed");
+		Assert.True(closed > 0);
+		Assert.True(output.IndexOf("[Tapjoy] SpendCurrency", closed) > closed);
+
+		Dictionary<string, string> saved = Prefs(prefs);
+		Assert.Equal((100 + GameConstants.videoRewardAmount).ToString(), saved["coins"]);
+		Assert.Equal("1", saved[GameConstants.PREF_DAILY_VIDEO_AMOUNT]);
+		Assert.Equal(DateTime.Now.Date, DateTime.FromBinary(long.Parse(saved[GameConstants.PREF_DAILY_VIDEO_DATE])).Date);
+	}
+
+	[Fact]
+	public void TenVideosTodayHideTheWatchAdButton()
+	{
+		string prefs = GameRun.NewPrefs(GameRun.TutorialsSeen()
+			+ GameRun.Int(GameConstants.PREF_DAILY_VIDEO_AMOUNT, 10)
+			+ Text(GameConstants.PREF_DAILY_VIDEO_DATE, Date(DateTime.Now)));
+		string output = GameRun.Play(StartRun, prefs);
+
+		Assert.Contains("RewardedVideo - Daily Video limit reached", output);
+		string controls = Screen(output);
+		Assert.Contains("PowerButton", controls);
+		Assert.DoesNotContain("WatchAdButton", controls);
+	}
+
+	[Fact]
+	public void InterstitialsWaitFourMinutesBetweenShows()
+	{
+		string prefs = GameRun.NewPrefs(GameRun.TutorialsSeen());
+		DateTime before = DateTime.Now;
+		string output = GameRun.Play("wait 5\nsend PlayerInventory TryInterstitial\nwait 0.2\nsend PlayerInventory TryInterstitial\nwait 0.5\n"
+			+ "send PlayerInventory TryInterstitial\nwait 0.2\nquit", prefs);
+
+		string[] calls = output.Split("> send PlayerInventory TryInterstitial");
+		Assert.Equal(4, calls.Length);
+		// The first call only stores the time, the second shows the loaded ad, the third is too soon.
+		Assert.Contains("Did not find interstitial time key", calls[1]);
+		Assert.DoesNotContain("showInterstitialAd", calls[1]);
+		Assert.Contains("[MoPub] showInterstitialAd", calls[2]);
+		Assert.Contains("Not long enough between ads", calls[3]);
+		Assert.DoesNotContain("showInterstitialAd", calls[3]);
+
+		DateTime next = DateTime.FromBinary(long.Parse(Prefs(prefs)[GameConstants.PREF_INTERSTITIAL_AD_TIME]));
+		Assert.InRange(next, before.AddMinutes(4), DateTime.Now.AddMinutes(4));
+	}
+
+	[Fact]
+	public void WithNetworkTimeThePauseSchedulesTheRemindersAndTurningThemOffClearsThem()
+	{
+		string prefs = GameRun.NewPrefs(GameRun.TutorialsSeen() + GameRun.Int(GameConstants.PREF_CHALLENGE_TYPE, 0)
+			+ Text("gift_time", Date(DateTime.Now.AddHours(2))));
+		long before = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		string output = GameRun.Play("wait 5\npause\nwait 0.2\nresume\nsend MainMenu ShowSettings\nwait 1\n"
+			+ "send Settings ToggleNotifications\nwait 0.2\nquit", prefs);
+		long after = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+
+		int fetched = output.IndexOf("FetchTimeThread.Run() stop NORMAL");
+		Assert.True(fetched > 0 && fetched < output.IndexOf("> pause"));
+		JsonElement scheduled = Notifications(output, "> pause");
+		Assert.Equal(3, scheduled.GetArrayLength());
+		// Times are milliseconds; the game passes seconds through a float, which rounds to minutes.
+		string[] titles = { GameConstants.rewardReadyTitle, GameConstants.dayReminderTitle, GameConstants.sevenDayReminderTitle };
+		long[] offsets = { 2 * 3600, 24 * 3600, 7 * 24 * 3600 };
+		for (int i = 0; i < 3; i++) {
+			JsonElement notification = scheduled[i];
+			Assert.Equal(i + 1, notification.GetProperty("notificationId").GetInt32());
+			Assert.Equal(titles[i], notification.GetProperty("title").GetString());
+			long at = notification.GetProperty("notifyTime").GetInt64() / 1000;
+			Assert.InRange(at, before + offsets[i] - 300, after + offsets[i] + 300);
+		}
+
+		Assert.Equal(0, Notifications(output, "> send Settings ToggleNotifications").GetArrayLength());
+		Assert.Equal(0, Notifications(output, "> quit").GetArrayLength());
+	}
+}
