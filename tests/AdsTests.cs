@@ -6,14 +6,6 @@ using Xunit;
 
 public class AdsTests
 {
-	static string Screen(string output, int nth = 1)
-	{
-		int start = -1;
-		for (int i = 0; i < nth; i++) {
-			start = output.IndexOf("--- screen ---", start + 1);
-		}
-		return output.Substring(start, output.IndexOf("--- end ---", start) - start);
-	}
 
 	static string Text(string key, string value)
 	{
@@ -59,8 +51,8 @@ public class AdsTests
 			+ "send Controls WatchAdButton\nsend Dialog ConfirmButton\npause\nwait 0.5\nresume\nwait 1.5\nscreen\nquit", prefs);
 
 		// Yesterday's full count was cleared, so the button shows at the start of the run.
-		Assert.Contains("WatchAdButton: WATCH AD FOR COINS", Screen(output));
-		string reward = Screen(output, 2);
+		Assert.Contains("WatchAdButton: WATCH AD FOR COINS", GameRun.Screens(output)[0]);
+		string reward = GameRun.Screens(output)[1];
 		Assert.Contains("Title: Bonus Coins", reward);
 		Assert.Contains("Amount: " + GameConstants.videoRewardAmount, reward);
 		Assert.DoesNotContain("WatchAdButton", reward);
@@ -87,7 +79,7 @@ public class AdsTests
 		string output = GameRun.Play(StartRun, prefs);
 
 		Assert.Contains("RewardedVideo - Daily Video limit reached", output);
-		string controls = Screen(output);
+		string controls = GameRun.Screens(output)[0];
 		Assert.Contains("PowerButton", controls);
 		Assert.DoesNotContain("WatchAdButton", controls);
 	}

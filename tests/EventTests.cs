@@ -1,9 +1,6 @@
 using System;
-using System.Collections.Concurrent;
-using System.Diagnostics;
 using System.IO;
 using System.Text;
-using System.Threading;
 using Xunit;
 
 /// <summary>
@@ -14,122 +11,48 @@ using Xunit;
 /// </summary>
 public class EventTests
 {
-	sealed class Session : IDisposable
+	/// <summary>The start with only that character, launched at full power.</summary>
+	static Session Launch(string character, string prefs)
 	{
-		readonly Process process;
-		readonly BlockingCollection<string> lines = new BlockingCollection<string>();
-		public readonly string prefs;
+		Session game = new Session(prefs, "EVENT_CHARACTERS=" + character);
+		game.Send("wait 4\nsend MainMenu PlayClicked\nwait 1\nsend Controls PowerPressed\nwait 0.58\nsend Controls PowerReleased");
+		return game;
+	}
 
-		public Session(string characters)
-		{
-			prefs = GameRun.NewPrefs(GameRun.TutorialsSeen() + GameRun.Int("times_launched", 5)
-				+ GameRun.Int("TPMPower_Ugd", 5) + GameRun.Int("Power_Ugd", 5));
-			ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + typeof(Program).Assembly.Location + "\"");
-			start.RedirectStandardInput = true;
-			start.RedirectStandardOutput = true;
-			start.RedirectStandardError = true;
-			start.Environment["PLAYERPREFS_FILE"] = prefs;
-			start.Environment["TIME_SERVER"] = "127.0.0.1";
-			start.Environment["EVENT_CHARACTERS"] = characters;
-			process = Process.Start(start);
-			process.OutputDataReceived += (s, e) => { if (e.Data != null) lines.Add(e.Data); };
-			process.ErrorDataReceived += (s, e) => { if (e.Data != null) lines.Add(e.Data); };
-			process.BeginOutputReadLine();
-			process.BeginErrorReadLine();
-			Send("wait 4\nsend MainMenu PlayClicked\nwait 1\nsend Controls PowerPressed\nwait 0.58\nsend Controls PowerReleased");
-		}
-
-		public void Send(string commands)
-		{
-			process.StandardInput.Write(commands + "\n");
-			process.StandardInput.Flush();
-		}
-
-		public string Screen()
-		{
-			Send("screen");
-			StringBuilder screen = null;
-			string line;
-			while (lines.TryTake(out line, 60000)) {
-				if (line == "--- screen ---") {
-					screen = new StringBuilder();
-				} else if (line == "--- end ---" && screen != null) {
-					return screen.ToString();
-				} else if (screen != null) {
-					screen.AppendLine(line);
-				}
+	/// <summary>
+	/// The screen once the character's event shows. A run that ends without meeting the
+	/// character is played again.
+	/// </summary>
+	static string WaitForEvent(Session game, string character)
+	{
+		return game.WaitFor(screen => {
+			if (screen.Contains("[GameOver]")) {
+				game.Send("wait 1\nsend Dialog Close\nwait 0.5\nsend GameOver CloseView\nwait 2\nsend Controls PowerPressed\nwait 0.58\nsend Controls PowerReleased\nwait 2");
 			}
-			throw new TimeoutException("no screen");
-		}
-
-		/// <summary>The screen once it shows (or no longer shows) the text, looked at every 0.2 s.</summary>
-		public string WaitFor(string text, double seconds, bool shown = true)
-		{
-			Stopwatch clock = Stopwatch.StartNew();
-			while (clock.Elapsed.TotalSeconds < seconds) {
-				Send("wait 0.2");
-				string screen = Screen();
-				if (screen.Contains(text) == shown) {
-					return screen;
-				}
-			}
-			throw new TimeoutException((shown ? "never saw " : "still saw ") + text);
-		}
-
-		/// <summary>
-		/// The screen once the character's event shows. A run that ends without meeting the
-		/// character is played again.
-		/// </summary>
-		public string WaitForEvent(string character)
-		{
-			Stopwatch clock = Stopwatch.StartNew();
-			while (clock.Elapsed.TotalSeconds < 90) {
-				Send("wait 0.2");
-				string screen = Screen();
-				if (screen.Contains("[" + character + "Event]")) {
-					return screen;
-				}
-				if (screen.Contains("[GameOver]")) {
-					Send("wait 1\nsend Dialog Close\nwait 0.5\nsend GameOver CloseView\nwait 2\nsend Controls PowerPressed\nwait 0.58\nsend Controls PowerReleased\nwait 2");
-				}
-			}
-			throw new TimeoutException("never met " + character);
-		}
-
-		/// <summary>Quits and gives back the saved PlayerPrefs.</summary>
-		public string Quit()
-		{
-			Send("quit");
-			process.StandardInput.Close();
-			Assert.True(process.WaitForExit(60000));
-			return File.ReadAllText(prefs);
-		}
-
-		public void Dispose()
-		{
-			if (!process.HasExited) {
-				process.Kill(true);
-			}
-		}
+			return screen.Contains("[" + character + "Event]");
+		}, 90);
 	}
 
 	/// <summary>
 	/// The event freezes the run with its display up and the pause button gone; about two seconds
 	/// after the throw the display is gone and the pause button is back (the seal's state is Default
-	/// again, so the event is over).
+	/// again, so the event is over). Gives back the saved PlayerPrefs.
 	/// </summary>
 	static string PlayEvent(string character, string input, string caption)
 	{
-		using (Session game = new Session(character)) {
-			string during = game.WaitForEvent(character);
+		string prefs = GameRun.NewPrefs(GameRun.TutorialsSeen() + GameRun.Int("times_launched", 5)
+			+ GameRun.Int("TPMPower_Ugd", 5) + GameRun.Int("Power_Ugd", 5));
+		using (Session game = Launch(character, prefs)) {
+			string during = WaitForEvent(game, character);
 			Assert.Contains(caption, during);
 			Assert.DoesNotContain("PauseButton", during);
 			game.Send(input);
-			string after = game.WaitFor("[" + character + "Event]", 15, false);
+			string after = game.WaitFor(s => !s.Contains("[" + character + "Event]"), 15);
 			Assert.DoesNotContain("[" + character + "Event]", after);
-			game.WaitFor("PauseButton: PAUSE", 10);
-			return game.Quit();
+			game.WaitFor(s => s.Contains("PauseButton: PAUSE"), 10);
+			game.Quit();
 		}
+		return File.ReadAllText(prefs);
 	}
 
 	static string Repeat(string commands, int times)

@@ -1,20 +1,15 @@
-using System.Diagnostics;
-using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
 public class FlightTests
 {
-	static string Screen(string output, int index)
-	{
-		int start = -1;
-		for (int i = 0; i <= index; i++) {
-			start = output.IndexOf("--- screen ---", start + 1);
-		}
-		return output.Substring(start, output.IndexOf("--- end ---", start) - start);
-	}
-
 	const string Launch = "wait 3.5\nsend MainMenu PlayClicked\nwait 1\nsend Controls PowerPressed\nwait 0.57\nsend Controls PowerReleased\n";
+
+	/// <summary>A launch with INITIAL_OBSTACLE set: the seal meets that obstacle where the fat bird hovers.</summary>
+	static string Meeting(string obstacle, string commands)
+	{
+		return GameRun.Play(Launch + commands, GameRun.NewPrefs(GameRun.TutorialsSeen()), "127.0.0.1", "INITIAL_OBSTACLE=" + obstacle);
+	}
 
 	[Fact]
 	public void TheLightsBoostOnlyFromTwoSecondsAfterTheLaunchAndStopOnRelease()
@@ -25,9 +20,9 @@ public class FlightTests
 			"send Controls NorthernLightsReleased\nwait 1.2\nscreen",
 			GameRun.NewPrefs(GameRun.TutorialsSeen()));
 		// The flash marks boost power being consumed.
-		Assert.DoesNotContain("LightsFlash", Screen(output, 0));
-		Assert.Contains("LightsFlash <lights_flash>", Screen(output, 1));
-		Assert.DoesNotContain("LightsFlash", Screen(output, 2));
+		Assert.DoesNotContain("LightsFlash", GameRun.Screens(output)[0]);
+		Assert.Contains("LightsFlash <lights_flash>", GameRun.Screens(output)[1]);
+		Assert.DoesNotContain("LightsFlash", GameRun.Screens(output)[2]);
 	}
 
 	[Fact]
@@ -37,35 +32,11 @@ public class FlightTests
 			"wait 3.5\nsend MainMenu PlayClicked\nwait 2.5\nscreen\n" +
 			"send Dialog Close\nwait 0.2\nsend Dialog Close\nwait 0.2\nscreen\n" +
 			"wait 1\nsend Dialog Close\nwait 0.3\nscreen");
-		Assert.Contains("Welcome! Help the walrus", Screen(output, 0));
-		string second = Screen(output, 1);
+		Assert.Contains("Welcome! Help the walrus", GameRun.Screens(output)[0]);
+		string second = GameRun.Screens(output)[1];
 		Assert.DoesNotContain("Welcome!", second);
 		Assert.Contains("Hold the button to charge the power bar", second);
-		Assert.DoesNotContain("[DialogBox]", Screen(output, 2));
-	}
-
-	/// <summary>GameRun.Play with INITIAL_OBSTACLE set: the launch meets that obstacle where the fat bird hovers.</summary>
-	static string PlayMeeting(string obstacle, string commands)
-	{
-		ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + typeof(Program).Assembly.Location + "\"");
-		start.RedirectStandardInput = true;
-		start.RedirectStandardOutput = true;
-		start.RedirectStandardError = true;
-		start.Environment["PLAYERPREFS_FILE"] = GameRun.NewPrefs(GameRun.TutorialsSeen());
-		start.Environment["TIME_SERVER"] = "127.0.0.1";
-		start.Environment["INITIAL_OBSTACLE"] = obstacle;
-		StringBuilder output = new StringBuilder();
-		using (Process process = Process.Start(start)) {
-			process.OutputDataReceived += (o, e) => { if (e.Data != null) lock (output) output.AppendLine(e.Data); };
-			process.ErrorDataReceived += (o, e) => { if (e.Data != null) lock (output) output.AppendLine(e.Data); };
-			process.BeginOutputReadLine();
-			process.BeginErrorReadLine();
-			process.StandardInput.Write(Launch + commands + "\n");
-			process.StandardInput.Close();
-			Assert.True(process.WaitForExit(120000), "the game did not end");
-			process.WaitForExit();
-		}
-		return output.ToString();
+		Assert.DoesNotContain("[DialogBox]", GameRun.Screens(output)[2]);
 	}
 
 	static int Distance(string screen)
@@ -79,9 +50,9 @@ public class FlightTests
 	[InlineData("AirCoins")]
 	public void AnObstacleMetInFlightActsOnTheSeal(string obstacle)
 	{
-		string output = PlayMeeting(obstacle, "wait 0.7\nscreen");
+		string output = Meeting(obstacle, "wait 0.7\nscreen");
 		string before = output.Substring(0, output.IndexOf("--- screen ---"));
-		string first = Screen(output, 0);
+		string first = GameRun.Screens(output)[0];
 		switch (obstacle) {
 		case "Penguin":
 			// Knocked over and counted.
@@ -104,8 +75,8 @@ public class FlightTests
 	[Fact]
 	public void AnUnarmedPoacherCatchesTheSealAndCarriesItOff()
 	{
-		string output = PlayMeeting("PoacherUnarmed", "wait 0.6\nscreen\nwait 3\nscreen");
-		string caught = Screen(output, 0), after = Screen(output, 1);
+		string output = Meeting("PoacherUnarmed", "wait 0.6\nscreen\nwait 3\nscreen");
+		string caught = GameRun.Screens(output)[0], after = GameRun.Screens(output)[1];
 		// The run ends where the seal was caught; the poacher runs to it, then carries the bag.
 		Assert.True(Distance(caught) < 8);
 		Assert.Contains("[PoacherEndSequence]", caught);
@@ -119,8 +90,8 @@ public class FlightTests
 	[Fact]
 	public void TheJetRideFlashesRedRushesOnAndBoostsTheSealOutOfView()
 	{
-		string output = PlayMeeting("Gaybot", "wait 0.6\nscreen\nwait 4\nscreen\nwait 2.6\nscreen");
-		string riding = Screen(output, 0), late = Screen(output, 1), after = Screen(output, 2);
+		string output = Meeting("Gaybot", "wait 0.6\nscreen\nwait 4\nscreen\nwait 2.6\nscreen");
+		string riding = GameRun.Screens(output)[0], late = GameRun.Screens(output)[1], after = GameRun.Screens(output)[2];
 		Assert.Contains("GOOGLE_PLAY_ACHIEVEMENT_ID_GAY_BOT +1 = 1", output);
 		Assert.Contains("RedOverlay", riding);
 		Assert.Contains("RedOverlay", late);

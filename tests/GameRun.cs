@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
+using Xunit;
 
 /// <summary>
 /// Runs the start in a fresh process (the scripts keep static state) with a command script, and
@@ -32,7 +34,8 @@ public static class GameRun
 		return path;
 	}
 
-	public static string Play(string commands, string prefs = null, string timeServer = "127.0.0.1")
+	/// <summary>The start, with its input and output redirected; settings are "NAME=value".</summary>
+	public static Process Start(string prefs, string timeServer, string[] settings)
 	{
 		ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + typeof(Program).Assembly.Location + "\"");
 		start.RedirectStandardInput = true;
@@ -40,8 +43,17 @@ public static class GameRun
 		start.RedirectStandardError = true;
 		start.Environment["PLAYERPREFS_FILE"] = prefs ?? NewPrefs();
 		start.Environment["TIME_SERVER"] = timeServer;
+		foreach (string setting in settings) {
+			int equals = setting.IndexOf('=');
+			start.Environment[setting.Substring(0, equals)] = setting.Substring(equals + 1);
+		}
+		return Process.Start(start);
+	}
+
+	public static string Play(string commands, string prefs = null, string timeServer = "127.0.0.1", params string[] settings)
+	{
 		StringBuilder output = new StringBuilder();
-		using (Process process = Process.Start(start)) {
+		using (Process process = Start(prefs, timeServer, settings)) {
 			process.OutputDataReceived += (s, e) => { if (e.Data != null) lock (output) output.AppendLine(e.Data); };
 			process.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (output) output.AppendLine(e.Data); };
 			process.BeginOutputReadLine();
@@ -55,5 +67,40 @@ public static class GameRun
 			process.WaitForExit();
 		}
 		return output.ToString();
+	}
+
+	/// <summary>What each `screen` printed, in order (the lines between its markers).</summary>
+	public static string[] Screens(string output)
+	{
+		MatchCollection found = Regex.Matches(output, "--- screen ---(.*?)--- end ---", RegexOptions.Singleline);
+		string[] screens = new string[found.Count];
+		for (int i = 0; i < found.Count; i++) {
+			screens[i] = found[i].Groups[1].Value;
+		}
+		return screens;
+	}
+
+	/// <summary>One panel of a screen: its header line up to the next panel's.</summary>
+	public static string Panel(string screen, string name)
+	{
+		int start = screen.IndexOf("[" + name + "]");
+		if (start < 0) return "";
+		int end = screen.IndexOf("\n[", start);
+		return end < 0 ? screen.Substring(start) : screen.Substring(start, end - start);
+	}
+
+	/// <summary>The text a label of a panel shows.</summary>
+	public static string Value(string panel, string label)
+	{
+		Match match = Regex.Match(panel, "\\n  " + label + ": ([^\\n]*)");
+		Assert.True(match.Success, label + " not in " + panel);
+		return match.Groups[1].Value;
+	}
+
+	/// <summary>A value of the PlayerPrefs file (its lines are "type TAB key TAB value"), or null.</summary>
+	public static string Pref(string prefs, string key)
+	{
+		Match match = Regex.Match(File.ReadAllText(prefs), "^.\\t" + Regex.Escape(key) + "\\t(.*)$", RegexOptions.Multiline);
+		return match.Success ? match.Groups[1].Value : null;
 	}
 }

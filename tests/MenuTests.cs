@@ -5,16 +5,6 @@ public class MenuTests
 {
 	const string Launch = "wait 4\nsend MainMenu PlayClicked\nwait 1.5\nsend Controls PowerPressed\nwait 0.58\nsend Controls PowerReleased\n";
 
-	/// <summary>The screens the output printed, in order.</summary>
-	static string[] Screens(string output)
-	{
-		MatchCollection found = Regex.Matches(output, "--- screen ---(.*?)--- end ---", RegexOptions.Singleline);
-		string[] screens = new string[found.Count];
-		for (int i = 0; i < found.Count; i++) {
-			screens[i] = found[i].Groups[1].Value;
-		}
-		return screens;
-	}
 
 	/// <summary>The number a label shows, as "Distance: 42 M".</summary>
 	static int Number(string screen, string label)
@@ -30,7 +20,7 @@ public class MenuTests
 
 		string output = GameRun.Play("wait 4\nsend MainMenu ShowSettings\nwait 1.5\nscreen\nkey Escape\nwait 1.5\n"
 			+ "send MainMenu PlayClicked\nwait 1.5\nsend Controls PauseGame\nwait 0.3\nscreen", prefs);
-		string[] screens = Screens(output);
+		string[] screens = GameRun.Screens(output);
 		Assert.Contains("MusicButton <music_off>", screens[0]);
 		Assert.Contains("SoundButton <sound_off>", screens[0]);
 		Assert.Contains("NotificationsButton: OFF", screens[0]);
@@ -48,7 +38,7 @@ public class MenuTests
 			+ "key Escape\nwait 0.3\nscreen\nkey Escape\nwait 0.3\nscreen\n"
 			+ "send Controls PauseGame\nsend PauseMenu BoostLeft\nwait 0.3\nscreen\n"
 			+ "send Controls PauseGame\nsend PauseMenu RestartGame\nwait 1.5\nscreen", GameRun.NewPrefs(GameRun.TutorialsSeen()));
-		string[] screens = Screens(output);
+		string[] screens = GameRun.Screens(output);
 		Assert.Equal(8, screens.Length);
 
 		// Paused: only the pause menu, and the seal has not moved on over the second's pause (a slow
@@ -81,7 +71,7 @@ public class MenuTests
 		string output = GameRun.Play("wait 4\nsend MainMenu ShowSettings\nwait 1.5\nsend Settings EraseProgress\nwait 0.3\n"
 			+ "key Escape\nwait 0.5\nscreen\nkey Escape\nwait 1.5\nscreen\n"
 			+ "send MainMenu ShowStats\nwait 1.5\nscreen\nkey Escape\nwait 1.5\nscreen");
-		string[] screens = Screens(output);
+		string[] screens = GameRun.Screens(output);
 		Assert.Contains("[Settings]", screens[0]);
 		Assert.DoesNotContain("[DialogBox]", screens[0]);
 		Assert.Contains("[MainMenu]", screens[1]);
@@ -98,10 +88,10 @@ public class MenuTests
 		string run = GameRun.Play("wait 4\nsend MainMenu PlayClicked\nwait 1.5\n"
 			+ "send Controls PowerPressed\nsend Controls PowerReleased\nwait 1\nscreen\n"
 			+ "send Controls PowerPressed\nwait 0.1\nsend Controls PowerReleased\nwait 8", prefs);
-		Assert.Contains("MISSED! TRY AGAIN", Screens(run)[0]);
+		Assert.Contains("MISSED! TRY AGAIN", GameRun.Screens(run)[0]);
 		Assert.Contains("[PlayGames] achievement unlocked GOOGLE_PLAY_ACHIEVEMENT_ID_MISS_SEAL", run);
 
-		string stats = Screens(GameRun.Play("wait 4\nsend MainMenu ShowStats\nwait 1.5\nscreen", prefs))[0];
+		string stats = GameRun.Screens(GameRun.Play("wait 4\nsend MainMenu ShowStats\nwait 1.5\nscreen", prefs))[0];
 		Assert.Contains("[Stats]", stats);
 		Assert.True(Number(stats, "BestDistance") > 0);
 		Assert.Equal(Number(stats, "BestDistance"), Number(stats, "TotalDistance"));

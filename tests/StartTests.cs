@@ -1,20 +1,15 @@
 using System.Diagnostics;
+using System.Linq;
 using Xunit;
 
 public class StartTests
 {
-	static string Screen(string output)
-	{
-		int start = output.LastIndexOf("--- screen ---");
-		return output.Substring(start, output.IndexOf("--- end ---", start) - start);
-	}
-
 	[Fact]
 	public void StartReachesTheMainMenuAndTriesTheIntroOnTheFirstLaunchOnly()
 	{
 		string prefs = GameRun.NewPrefs();
 		string first = GameRun.Play("wait 5\nscreen", prefs);
-		string menu = Screen(first);
+		string menu = GameRun.Screens(first).Last();
 		Assert.Contains("[MainMenu]", menu);
 		Assert.Contains("Version: v 1.0", menu);
 		Assert.DoesNotContain("Splash", menu);
@@ -22,7 +17,7 @@ public class StartTests
 		Assert.Contains("FetchTimeThread.Run() stop NORMAL", first);
 
 		string second = GameRun.Play("wait 5\nscreen", prefs);
-		Assert.Contains("[MainMenu]", Screen(second));
+		Assert.Contains("[MainMenu]", GameRun.Screens(second).Last());
 		Assert.DoesNotContain("intro.mp4", second);
 	}
 
@@ -39,7 +34,7 @@ public class StartTests
 	public void BackButtonOnTheMenuAsksToQuit()
 	{
 		string output = GameRun.Play("wait 5\nkey Escape\nwait 0.5\nscreen");
-		Assert.Contains("Are you sure you wish to quit?", Screen(output));
+		Assert.Contains("Are you sure you wish to quit?", GameRun.Screens(output).Last());
 	}
 
 	[Fact]
@@ -47,6 +42,6 @@ public class StartTests
 	{
 		string output = GameRun.Play("wait 5\nscreen", null, "127.0.0.2");
 		Assert.Contains("FetchTimeThread.Run() stop SOCKET EXCEPTION", output);
-		Assert.Contains("[MainMenu]", Screen(output));
+		Assert.Contains("[MainMenu]", GameRun.Screens(output).Last());
 	}
 }

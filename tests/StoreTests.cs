@@ -2,15 +2,11 @@ using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.Purchasing;
+using System.Linq;
 using Xunit;
 
 public class StoreTests
 {
-	static string Screen(string output)
-	{
-		int start = output.LastIndexOf("--- screen ---");
-		return output.Substring(start, output.IndexOf("--- end ---", start) - start);
-	}
 
 	/// <summary>A store row on a printed screen: from its title to the next row's title.</summary>
 	static string Row(string screen, string title)
@@ -21,15 +17,6 @@ public class StoreTests
 		return screen.Substring(start, (end < 0 ? screen.Length : end) - start);
 	}
 
-	/// <summary>A saved PlayerPrefs value ("key" -> "value"), or null.</summary>
-	static string Pref(string prefs, string key)
-	{
-		foreach (string line in File.ReadAllLines(prefs)) {
-			string[] p = line.Split('\t');
-			if (p.Length == 3 && p[1] == key) return p[2];
-		}
-		return null;
-	}
 
 	static string Prefs(int coins, string more = "")
 	{
@@ -60,10 +47,10 @@ public class StoreTests
 		// the store was seen with an upgrade to buy: the menu's badge is gone
 		Assert.Contains("[MainMenu]", parts[3]);
 		Assert.DoesNotContain("BadgeIcon", parts[3]);
-		Assert.Equal("1", Pref(prefs, "Power_Ugd"));
-		Assert.Equal("5", Pref(prefs, "Resistance_Ugd"));
+		Assert.Equal("1", GameRun.Pref(prefs, "Power_Ugd"));
+		Assert.Equal("5", GameRun.Pref(prefs, "Resistance_Ugd"));
 
-		string next = Screen(GameRun.Play("wait 3.5\nsend MainMenu ShowStore\nwait 1\nscreen", prefs));
+		string next = GameRun.Screens(GameRun.Play("wait 3.5\nsend MainMenu ShowStore\nwait 1\nscreen", prefs)).Last();
 		Assert.Contains("Coins: 900", next);
 		Assert.Contains("Price: 200", Row(next, "POWER"));
 		Assert.Contains("Price: MAX", Row(next, "RESISTANCE"));
@@ -98,12 +85,12 @@ public class StoreTests
 			+ Enum.GetValues(typeof(UpgradeItemType)).Length - 2;
 		Assert.Contains("Completed: " + (int)Math.Ceiling(400.0 / all) + " %", parts[3]);
 
-		Assert.Equal("950", Pref(prefs, "coins"));
-		Assert.Equal("1", Pref(prefs, "Icicle_equipped"));
-		Assert.Equal("0", Pref(prefs, "Club_equipped"));
-		Assert.Equal("1", Pref(prefs, "LOA_purchased"));
-		Assert.Equal("1", Pref(prefs, "LTF_equipped"));
-		Assert.Equal("0", Pref(prefs, "LOA_equipped"));
+		Assert.Equal("950", GameRun.Pref(prefs, "coins"));
+		Assert.Equal("1", GameRun.Pref(prefs, "Icicle_equipped"));
+		Assert.Equal("0", GameRun.Pref(prefs, "Club_equipped"));
+		Assert.Equal("1", GameRun.Pref(prefs, "LOA_purchased"));
+		Assert.Equal("1", GameRun.Pref(prefs, "LTF_equipped"));
+		Assert.Equal("0", GameRun.Pref(prefs, "LOA_equipped"));
 	}
 
 	[Fact]
@@ -122,7 +109,7 @@ public class StoreTests
 		Assert.Contains("Price: $0.99", Row(coinTab, "SMALL COIN PACK"));
 		Assert.Contains("Price: $9.99", Row(coinTab, "XL COIN PACK"));
 		Assert.Contains("Coins: 50", coinTab);
-		Assert.Equal("0", Pref(prefs, "Power_Ugd"));
+		Assert.Equal("0", GameRun.Pref(prefs, "Power_Ugd"));
 	}
 
 	[Fact]
@@ -139,7 +126,7 @@ public class StoreTests
 		Assert.Contains("There was an issue with your request, please try again", parts[2]);
 		Assert.Contains("Coins: 1000", parts[2]);
 		Assert.DoesNotContain("[DialogBox]", parts[3]);
-		Assert.Equal("1000", Pref(prefs, "coins"));
+		Assert.Equal("1000", GameRun.Pref(prefs, "coins"));
 	}
 
 	/// <summary>
