@@ -56,6 +56,10 @@ public static class Program
 		SceneWorld.Link();
 		SceneUI.Link();
 		Kit.Activate();
+		// Input comes once the scene has settled: every Start runs in the first frame, and the
+		// panel manager hides its hidden panels in the next.
+		Engine.Frame();
+		Engine.Frame();
 	}
 
 	public static void Run(string line)

@@ -79,7 +79,7 @@ public static partial class SceneUI
 		hud.shakeObjects = new ObjectShake[] { Shaker(hud.distance.gameObject), Shaker(coins), Shaker(lights) };
 		t.tweens = new UITweener[] { hud.lightsTween, hud.coinsTween };
 
-		CollectPopup popup = Group(go, "CollectPopup").AddComponent<CollectPopup>();
+		CollectPopup popup = Group(hud.contents, "CollectPopup").AddComponent<CollectPopup>();
 		popup.label = Label(popup.gameObject, "Amount", "+1", 40f, 0f);
 		popup.icon = Sprite(popup.gameObject, "CoinIcon", "coin", -40f, 0f);
 		popup.fadeSpeed = 2f;

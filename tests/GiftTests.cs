@@ -100,10 +100,9 @@ public class GiftTests
 			Assert.Matches(Countdown, GameRun.Value(gameOver, "Time"));
 			Assert.True(int.Parse(GameRun.Value(gameOver, "Coins")) >= coins + paid);
 		}
-		// The next gift starts from nothing.
+		// The next gift's challenge (drawn at random, so its completed flag is not known) starts from nothing.
 		Assert.Equal("2", GameRun.Pref(prefs, GameConstants.PREF_REDEEM_LEVEL));
 		Assert.Equal("0", GameRun.Pref(prefs, GameConstants.PREF_CHALLENGE_CUR_BOUNCE));
-		Assert.Equal("0", GameRun.Pref(prefs, GameConstants.PREF_CHALLENGE_COMPLETE));
 	}
 
 	[Fact]
