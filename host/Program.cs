@@ -72,11 +72,14 @@ public static class Program
 		try {
 			switch (words[0]) {
 			case "send":
+				// A button's click: a message with no argument to a script on the UI.
 				GameObject target = Target(words[1]);
-				if (target == null) {
+				if (words.Length != 3) {
+					Console.WriteLine("bad command: " + line + " (send takes an object and a method, no argument)");
+				} else if (target == null) {
 					Console.WriteLine("no active object " + words[1]);
-				} else if (words.Length > 3) {
-					target.SendMessage(words[2], Argument(words[3]));
+				} else if (target.GetComponentInParent<UIPanel>() == null && target.GetComponentInChildren<UIPanel>() == null) {
+					Console.WriteLine("not a UI object " + words[1] + ": send reaches only what the buttons do");
 				} else {
 					target.SendMessage(words[2]);
 				}
@@ -121,15 +124,6 @@ public static class Program
 	static float Number(string text)
 	{
 		return float.Parse(text, CultureInfo.InvariantCulture);
-	}
-
-	static object Argument(string text)
-	{
-		int i;
-		float f;
-		if (int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out i)) return i;
-		if (float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out f)) return f;
-		return text;
 	}
 
 	/// <summary>Each active panel, with the active labels (text) and sprites (name) that it draws.</summary>

@@ -37,6 +37,21 @@ public class StartTests
 		Assert.Contains("Are you sure you wish to quit?", GameRun.Screens(output).Last());
 	}
 
+	/// <summary>send is a button's click: no argument, and only to the UI, so it cannot pay for coins.</summary>
+	[Fact]
+	public void SendReachesOnlyTheUIAndTakesNoArgument()
+	{
+		string prefs = GameRun.NewPrefs(GameRun.Int("coins", 50));
+		string output = GameRun.Play("wait 4\nsend Store PurchaseItem coins_xl\nsend PlayerInventory EarnCoins 5000\n"
+			+ "send PlayerInventory EnableNoAds\nsend MainMenu ShowStats\nwait 1\nscreen", prefs);
+		Assert.Contains("bad command: send Store PurchaseItem coins_xl", output);
+		Assert.Contains("not a UI object PlayerInventory", output);
+		Assert.Contains("[Stats]", GameRun.Screens(output).Last());
+		string saved = System.IO.File.ReadAllText(prefs);
+		Assert.Contains(GameRun.Int("coins", 50), saved);
+		Assert.DoesNotContain(GameConstants.PREF_NO_ADS, saved);
+	}
+
 	[Fact]
 	public void WithoutATimeServerTheFetchFailsAndTheGameGoesOn()
 	{
