@@ -24,11 +24,8 @@ public class BackButtonManager : MonoBehaviour {
 				return;
 
 			if (popupBackButtonDel != null) {
-				bool isTutorialActive = Dialog.instance.nextPage != TutorialTrigger.Invalid;
+				// The handler stays until its popup really closes (a refused press leaves it).
 				popupBackButtonDel();
-				// During a tutorial the popup handler is kept so later presses still reach it.
-				if (!isTutorialActive)
-					popupBackButtonDel = null;
 				return;
 			}
 

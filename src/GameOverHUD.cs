@@ -160,6 +160,7 @@ public class GameOverHUD : MonoBehaviour {
 	
 		sectionStage = -1;
 		yield return new WaitForSeconds(1f);
+		PlayerInventory.instance.TryInterstitial();
 		sectionStage = 0;
 		yield return StartCoroutine(DistanceSequence());
 

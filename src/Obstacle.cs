@@ -269,6 +269,7 @@ public class Obstacle : MonoBehaviour {
 			if(myType == ObstacleType.PoacherNet || myType == ObstacleType.PoacherUnarmed)
 			{
 				transformed = true;
+				GooglePlayIntegration.Instance.TransformPoacher();
 			}
 			else if(myType == ObstacleType.Penguin || myType == ObstacleType.PenguinAlt1 || myType == ObstacleType.PenguinAlt2)
 			{

@@ -72,9 +72,9 @@ public class StartSpecialEvent : MonoBehaviour {
 		float endTime = duration + Time.realtimeSinceStartup;
 		while(Time.realtimeSinceStartup < endTime) {
 			if(BabySealControls.instance.isPaused) {
-				float timeDiff = endTime - Time.realtimeSinceStartup;
-				// While paused the remaining time is added again each frame, so the end moves
-				// later for as long as the game is paused.
+				float timeDiff = Time.unscaledDeltaTime;
+				// While paused each frame's real time is added, so the end moves later by as
+				// long as the game is paused.
 				endTime += timeDiff;
 			}
 			// Resume is called every frame during the last 0.75 seconds.

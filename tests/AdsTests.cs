@@ -84,22 +84,37 @@ public class AdsTests
 		Assert.DoesNotContain("WatchAdButton", controls);
 	}
 
+	/// <summary>
+	/// Each game over tries an interstitial: the first stores the time, the second shows the loaded
+	/// ad and moves the next allowed time four minutes ahead, the third is too soon.
+	/// </summary>
 	[Fact]
-	public void InterstitialsWaitFourMinutesBetweenShows()
+	public void EachGameOverTriesAnInterstitialFourMinutesApart()
 	{
 		string prefs = GameRun.NewPrefs(GameRun.TutorialsSeen());
 		DateTime before = DateTime.Now;
-		string output = GameRun.Play("wait 5\nsend PlayerInventory TryInterstitial\nwait 0.2\nsend PlayerInventory TryInterstitial\nwait 0.5\n"
-			+ "send PlayerInventory TryInterstitial\nwait 0.2\nquit", prefs);
+		string output;
+		using (Session game = new Session(prefs)) {
+			game.Send("wait 3\nsend MainMenu PlayClicked");
+			for (int run = 0; run < 3; run++) {
+				game.WaitFor(s => GameRun.Panel(s, "Controls").Contains("HOLD TO SWING"));
+				game.Send("wait 1\nsend Controls PowerPressed\nwait 0.2\nsend Controls PowerReleased");
+				game.WaitFor(s => {
+					if (s.Contains("[DialogBox]")) game.Send("wait 1.2\nsend Dialog Close");
+					return s.Contains("ReplayButton: PLAY AGAIN");
+				});
+				game.Send("wait 1\nsend GameOver CloseView");
+			}
+			game.Quit();
+			output = game.Output();
+		}
 
-		string[] calls = output.Split("> send PlayerInventory TryInterstitial");
-		Assert.Equal(4, calls.Length);
-		// The first call only stores the time, the second shows the loaded ad, the third is too soon.
-		Assert.Contains("Did not find interstitial time key", calls[1]);
-		Assert.DoesNotContain("showInterstitialAd", calls[1]);
-		Assert.Contains("[MoPub] showInterstitialAd", calls[2]);
-		Assert.Contains("Not long enough between ads", calls[3]);
-		Assert.DoesNotContain("showInterstitialAd", calls[3]);
+		int stored = output.IndexOf("Did not find interstitial time key");
+		int shown = output.IndexOf("[MoPub] showInterstitialAd");
+		int refused = output.IndexOf("Not long enough between ads");
+		Assert.True(output.IndexOf("TrackState GameOver") < stored && stored < shown && shown < refused, output);
+		Assert.Equal(shown, output.LastIndexOf("[MoPub] showInterstitialAd"));
+		Assert.Equal(refused, output.LastIndexOf("Not long enough between ads"));
 
 		DateTime next = DateTime.FromBinary(long.Parse(Prefs(prefs)[GameConstants.PREF_INTERSTITIAL_AD_TIME]));
 		Assert.InRange(next, before.AddMinutes(4), DateTime.Now.AddMinutes(4));

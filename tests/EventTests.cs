@@ -28,10 +28,14 @@ public class EventTests
 		return game.WaitFor(screen => {
 			if (screen.Contains("[GameOver]")) {
 				game.Send("wait 1\nsend Dialog Close\nwait 0.5\nsend GameOver CloseView\nwait 2\nsend Controls PowerPressed\nwait 0.58\nsend Controls PowerReleased\nwait 2");
+			} else if (screen.Contains("[DialogBox]")) {
+				game.Send("wait 1.2\nsend Dialog Close");
 			}
 			return screen.Contains("[" + character + "Event]");
 		}, 90);
 	}
+
+	static readonly string Upgraded = GameRun.Int("times_launched", 5) + GameRun.Int("TPMPower_Ugd", 5) + GameRun.Int("Power_Ugd", 5);
 
 	/// <summary>
 	/// The event freezes the run with its display up and the pause button gone; about two seconds
@@ -40,8 +44,7 @@ public class EventTests
 	/// </summary>
 	static string PlayEvent(string character, string input, string caption)
 	{
-		string prefs = GameRun.NewPrefs(GameRun.TutorialsSeen() + GameRun.Int("times_launched", 5)
-			+ GameRun.Int("TPMPower_Ugd", 5) + GameRun.Int("Power_Ugd", 5));
+		string prefs = GameRun.NewPrefs(GameRun.TutorialsSeen() + Upgraded);
 		using (Session game = Launch(character, prefs)) {
 			string during = WaitForEvent(game, character);
 			Assert.Contains(caption, during);
@@ -98,5 +101,25 @@ public class EventTests
 		Assert.DoesNotContain("tutorial_october", prefs);
 		Assert.DoesNotContain("has_tapped", prefs);
 		Assert.Contains(GameRun.Int("tutorial_crad", 1), prefs);
+	}
+
+	/// <summary>
+	/// A tutorial that opens in the seconds after the throw (a new player's sky tutorial) holds the
+	/// event's end back only while it is up: once it is closed, the event ends.
+	/// </summary>
+	[Fact]
+	public void ATutorialOpenedAfterTheThrowHoldsTheEventsEndOnlyWhileItIsUp()
+	{
+		string sky = GameRun.Int(GameConstants.tutorials[TutorialTrigger.NorthernLightsRecharge].pref, 1);
+		string prefs = GameRun.NewPrefs(GameRun.TutorialsSeen().Replace(sky, "") + Upgraded);
+		using (Session game = Launch("Addison", prefs)) {
+			WaitForEvent(game, "Addison");
+			game.Send("wait 0.4\n" + Repeat("swipe 400 0\nwait 0.1", 8));
+			string tutorial = game.WaitFor(s => s.Contains("[DialogBox]") || s.Contains("PauseButton: PAUSE"), 15);
+			Assert.Contains("Fly high into the sky", tutorial);
+			game.Send("wait 1.2\nsend Dialog Close");
+			string after = game.WaitFor(s => s.Contains("PauseButton: PAUSE"), 10);
+			Assert.DoesNotContain("[AddisonEvent]", after);
+		}
 	}
 }

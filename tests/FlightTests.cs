@@ -25,18 +25,25 @@ public class FlightTests
 		Assert.DoesNotContain("LightsFlash", GameRun.Screens(output)[2]);
 	}
 
+	/// <summary>
+	/// The back button closes a page as its button does: a press within the page's first 1.1 s is
+	/// refused and leaves the page answering back, so the next press closes it into the run.
+	/// </summary>
 	[Fact]
 	public void TutorialsChainTheirPagesAndCloseOnlyAfterASecond()
 	{
 		string output = GameRun.Play(
 			"wait 3.5\nsend MainMenu PlayClicked\nwait 2.5\nscreen\n" +
-			"send Dialog Close\nwait 0.2\nsend Dialog Close\nwait 0.2\nscreen\n" +
-			"wait 1\nsend Dialog Close\nwait 0.3\nscreen");
+			"send Dialog Close\nwait 0.2\nsend Dialog Close\nkey Escape\nwait 0.2\nscreen\n" +
+			"wait 1\nkey Escape\nwait 1.5\nscreen");
 		Assert.Contains("Welcome! Help the walrus", GameRun.Screens(output)[0]);
 		string second = GameRun.Screens(output)[1];
 		Assert.DoesNotContain("Welcome!", second);
 		Assert.Contains("Hold the button to charge the power bar", second);
-		Assert.DoesNotContain("[DialogBox]", GameRun.Screens(output)[2]);
+		string run = GameRun.Screens(output)[2];
+		Assert.DoesNotContain("[DialogBox]", run);
+		Assert.DoesNotContain("[MainMenu]", run);
+		Assert.Contains("PowerButton: HOLD TO SWING", run);
 	}
 
 	static int Distance(string screen)

@@ -59,6 +59,12 @@ public sealed class Session : IDisposable
 		throw new TimeoutException("no screen:\n" + output);
 	}
 
+	/// <summary>All that the start has printed so far.</summary>
+	public string Output()
+	{
+		lock (output) return output.ToString();
+	}
+
 	/// <summary>Lets the game run until the screen shows what is asked, looked at every 0.2 s.</summary>
 	public string WaitFor(Func<string, bool> shown, double seconds = 60)
 	{
