@@ -36,17 +36,17 @@ public class StoreTests
 			// closed before the re-centring the store asked for 1 s after opening
 			"send Store CloseStore\nwait 1\nscreen", prefs);
 		Assert.DoesNotContain("Exception", output);
-		string[] parts = output.Split("--- screen ---");
-		Assert.Contains("BadgeIcon <badge_new>", parts[1]);
-		string store = parts[2];
+		string[] screens = GameRun.Screens(output);
+		Assert.Contains("BadgeIcon <badge_new>", screens[0]);
+		string store = screens[1];
 		Assert.Contains("Coins: " + (3000 - 100 - 2000), store);
 		Assert.Contains("Price: 200", Row(store, "POWER"));
 		Assert.Contains("Price: MAX", Row(store, "RESISTANCE"));
 		Assert.DoesNotContain("CoinIcon", Row(store, "RESISTANCE"));
 		Assert.Contains("Price: 150", Row(store, "FAT BIRD"));
 		// the store was seen with an upgrade to buy: the menu's badge is gone
-		Assert.Contains("[MainMenu]", parts[3]);
-		Assert.DoesNotContain("BadgeIcon", parts[3]);
+		Assert.Contains("[MainMenu]", screens[2]);
+		Assert.DoesNotContain("BadgeIcon", screens[2]);
 		Assert.Equal("1", GameRun.Pref(prefs, "Power_Ugd"));
 		Assert.Equal("5", GameRun.Pref(prefs, "Resistance_Ugd"));
 
@@ -67,14 +67,14 @@ public class StoreTests
 			"send SealButton(Clone) ChooseSeal\nwait 0.3\nscreen\n" +
 			"send Store CloseStore\nwait 1\nsend MainMenu ShowStats\nwait 1\nscreen", prefs);
 		Assert.DoesNotContain("Exception", output);
-		string[] parts = output.Split("--- screen ---");
-		string clubs = parts[1];
+		string[] screens = GameRun.Screens(output);
+		string clubs = screens[0];
 		Assert.Contains("Coins: 1550", clubs);
 		Assert.Contains("State: Equipped", Row(clubs, "ICICLE"));
 		Assert.Contains("Check <unlocked_icon>", Row(clubs, "CLUB"));
 		Assert.DoesNotContain("Equipped", Row(clubs, "CLUB"));
 
-		string costumes = parts[2];
+		string costumes = screens[1];
 		Assert.Contains("Coins: 950", costumes);
 		Assert.Contains("State: Equipped", Row(costumes, "LIKES TO FEEL"));
 		Assert.Contains("Check <unlocked_icon>", Row(costumes, "LOTS OF APPEAL"));
@@ -83,7 +83,7 @@ public class StoreTests
 		// Stats' completion: 4 owned (two defaults, the club, the costume) of every seal, club and upgrade
 		int all = Enum.GetValues(typeof(SealType)).Length - 1 + Enum.GetValues(typeof(ClubType)).Length - 1
 			+ Enum.GetValues(typeof(UpgradeItemType)).Length - 2;
-		Assert.Contains("Completed: " + (int)Math.Ceiling(400.0 / all) + " %", parts[3]);
+		Assert.Contains("Completed: " + (int)Math.Ceiling(400.0 / all) + " %", screens[2]);
 
 		Assert.Equal("950", GameRun.Pref(prefs, "coins"));
 		Assert.Equal("1", GameRun.Pref(prefs, "Icicle_equipped"));
@@ -100,10 +100,10 @@ public class StoreTests
 		string output = GameRun.Play(
 			"wait 3.5\nsend MainMenu ShowStore\nwait 1\nsend UpgradeButton(Clone) ChooseUpgrade\nwait 0.3\nscreen\n" +
 			"send Dialog ConfirmButton\nwait 0.5\nscreen", prefs);
-		string[] parts = output.Split("--- screen ---");
-		Assert.Contains("You do not have enough coins, would you like to purchase some from the store?", parts[1]);
-		Assert.Contains("Title: POWER", parts[1]);
-		string coinTab = parts[2];
+		string[] screens = GameRun.Screens(output);
+		Assert.Contains("You do not have enough coins, would you like to purchase some from the store?", screens[0]);
+		Assert.Contains("Title: POWER", screens[0]);
+		string coinTab = screens[1];
 		Assert.DoesNotContain("[DialogBox]", coinTab);
 		Assert.DoesNotContain("Title: POWER", coinTab);
 		Assert.Contains("Price: $0.99", Row(coinTab, "SMALL COIN PACK"));
@@ -120,12 +120,12 @@ public class StoreTests
 			"wait 3.5\nsend MainMenu ShowStore\nwait 1\nsend Store StoreClicked\nwait 0.3\n" +
 			"send StoreButton(Clone)#2 PurchaseItem\nwait 0.3\nscreen\nsend Dialog ConfirmButton\nwait 1\nscreen\n" +
 			"send Dialog Close\nwait 0.3\nscreen", prefs);
-		string[] parts = output.Split("--- screen ---");
-		Assert.Contains("Are you sure you want to purchase Medium Coin Pack?", parts[1]);
+		string[] screens = GameRun.Screens(output);
+		Assert.Contains("Are you sure you want to purchase Medium Coin Pack?", screens[0]);
 		Assert.Contains("purchase of coins_medium not paid", output);
-		Assert.Contains("There was an issue with your request, please try again", parts[2]);
-		Assert.Contains("Coins: 1000", parts[2]);
-		Assert.DoesNotContain("[DialogBox]", parts[3]);
+		Assert.Contains("There was an issue with your request, please try again", screens[1]);
+		Assert.Contains("Coins: 1000", screens[1]);
+		Assert.DoesNotContain("[DialogBox]", screens[2]);
 		Assert.Equal("1000", GameRun.Pref(prefs, "coins"));
 	}
 
