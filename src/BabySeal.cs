@@ -617,6 +617,7 @@ public class BabySeal : MonoBehaviour
 
     void Update()
     {
+#if UNITY_EDITOR
         if (Input.GetKeyDown(KeyCode.A))
         {
             Dialog.instance.ShowRewarded("Debug Reward", "4");
@@ -627,6 +628,7 @@ public class BabySeal : MonoBehaviour
             rigidBody.velocity = Vector3.zero;
 
         }
+#endif
 
         // Eases the bonus toward zero at a rate scaled by frame time.
         maxSpeedBonus = Mathf.Lerp(maxSpeedBonus, 0f, 1f * Time.deltaTime);
@@ -661,8 +663,8 @@ public class BabySeal : MonoBehaviour
         }
 
         // Falling below local y 0 puts it back at 100 with velocity (30, 100), so it stays in
-        // play.
-        if (transform.localPosition.y < 0)
+        // play; the water sequence sinks and bobs it below 0 on purpose.
+        if (transform.localPosition.y < 0 && !hitWater)
         {
             transform.localPosition = new Vector3(transform.localPosition.x, 100f, transform.localPosition.z);
             rigidBody.velocity = new Vector3(30f, 100f, 0f);

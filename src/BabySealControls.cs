@@ -111,6 +111,13 @@ public class BabySealControls : MonoBehaviour
         EventManager.onEventEnd += EventEnded;
     }
 
+    void OnDestroy()
+    {
+        CameraFollow.WentOffScreen -= WentOffScreen;
+        EventManager.onEventStart -= EventStarted;
+        EventManager.onEventEnd -= EventEnded;
+    }
+
 
     void EventStarted(SealState state)
     {

@@ -137,11 +137,11 @@ public class CameraFollow : MonoBehaviour {
 		}
 		
 		if (!BabySeal.instance.isFlying) {
-			transform.position = Vector3.Lerp(transform.position, targetPos, smoothingY * Time.deltaTime);
+			transform.position = Vector3.Lerp(transform.position, targetPos, smoothingY * DeltaTime());
 		}
 		else {
 			// While flying, x snaps to the target and only y is smoothed.
-			transform.position = new Vector3(targetPos.x, Mathf.Lerp(transform.position.y, targetPos.y, smoothingY * Time.deltaTime));
+			transform.position = new Vector3(targetPos.x, Mathf.Lerp(transform.position.y, targetPos.y, smoothingY * DeltaTime()));
 		}
 	}
 	
@@ -162,7 +162,12 @@ public class CameraFollow : MonoBehaviour {
 				targetSize = maxZoom;
 			}
 		}
-		cam.orthographicSize = Mathf.Lerp(cam.orthographicSize, targetSize, smoothingZoom * Time.deltaTime);
+		cam.orthographicSize = Mathf.Lerp(cam.orthographicSize, targetSize, smoothingZoom * DeltaTime());
+	}
+	
+	// While time is paused the frame's real time, so the camera still moves then.
+	float DeltaTime() {
+		return Time.timeScale == 0 ? Time.unscaledDeltaTime : Time.deltaTime;
 	}
 	
 	public void Hang(float duration) {

@@ -142,9 +142,8 @@ public class ObstacleRun : MonoBehaviour
 			{
 				if (base.transform.localPosition.x > GameConstants.startingObstacleTravelDistance)
 				{
-					// WorldToScreenPoint returns pixels, so x above 1 is true for almost any
-					// on-screen position.
-					if (Camera.main.WorldToScreenPoint(base.transform.position).x < 0f || Camera.main.WorldToScreenPoint(base.transform.position).x > 1f)
+					// Off screen: viewport x outside 0 to 1.
+					if (Camera.main.WorldToViewportPoint(base.transform.position).x < 0f || Camera.main.WorldToViewportPoint(base.transform.position).x > 1f)
 					{
 						base.gameObject.SetActive(false);
 					}

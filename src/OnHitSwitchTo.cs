@@ -22,10 +22,8 @@ public class OnHitSwitchTo : MonoBehaviour
 		if (this._uisprite != null && !this.dead)
 		{
 			Debug.Log("SwitchSprite");
+			this._uisprite.spriteName = this._spriteName + "Dead";
+			this.dead = true;
 		}
-		// The sprite name gains "Dead" on each call, with no check for a missing sprite or an
-		// earlier call.
-		this._uisprite.spriteName = this._spriteName + "Dead";
-		this.dead = true;
 	}
 }

@@ -324,9 +324,14 @@ public class PlayerInventory :  MonoBehaviour {
 	
 	private void Start()
 	{
-		// The subscription is added in Start and is never removed in the code shown.
+		// The subscription is added in Start and removed in OnDestroy.
 		BrinerexVideoManager.videoCompleted += OnVideoFinished;
 		CheckDate();
+	}
+	
+	private void OnDestroy()
+	{
+		BrinerexVideoManager.videoCompleted -= OnVideoFinished;
 	}
 	
 	public void ResetInventory() {

@@ -40,17 +40,17 @@ public class StartSpecialEvent : MonoBehaviour {
 			_specialEventTween.gameObject.SetActive(true);
 			switch(eventTag) {
 				case SealState.October:
-					// Started by name so it can be stopped by name; the tween duration is passed,
-					// but the coroutine takes no parameters.
-					StartCoroutine("StartOctoberEvent", _specialEventTween.duration);
+					// Started by name so it can be stopped by name; the coroutines take no
+					// parameters.
+					StartCoroutine("StartOctoberEvent");
 					ChallengeRecorder.instance.HitCharacter(ObstacleType.October);
 					break;
 				case SealState.Addison:
-					StartCoroutine("StartAddisonEvent", _specialEventTween.duration);
+					StartCoroutine("StartAddisonEvent");
 					ChallengeRecorder.instance.HitCharacter(ObstacleType.Addison);
 					break;
 				case SealState.Crad:
-					StartCoroutine("StartCradEvent", _specialEventTween.duration);
+					StartCoroutine("StartCradEvent");
 					ChallengeRecorder.instance.HitCharacter(ObstacleType.Crad);
 					break;
 			}
