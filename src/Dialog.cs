@@ -187,8 +187,8 @@ public class Dialog : MonoBehaviour {
 		SoundManager.instance.PlaySoundEffect (GameConstants.SOUND_MenuClick);
 
 		// A chained tutorial replaces this page without running the callback or resuming; the last
-		// page does both.
-		if(nextPage != TutorialTrigger.Invalid) {
+		// page, or one whose next page was already seen, does both.
+		if(nextPage != TutorialTrigger.Invalid && !PlayerInventory.instance.HasViewedTutorial(nextPage)) {
 			ShowTutorial(nextPage);
 			return;
 		}

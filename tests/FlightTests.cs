@@ -44,6 +44,14 @@ public class FlightTests
 		Assert.DoesNotContain("[DialogBox]", run);
 		Assert.DoesNotContain("[MainMenu]", run);
 		Assert.Contains("PowerButton: HOLD TO SWING", run);
+
+		// A chain whose next page was seen before ends at this page: its close shuts the dialog.
+		string prefs = GameRun.NewPrefs(GameRun.TutorialsSeen() + GameRun.Int(GameConstants.PREF_INTROVIDEO, 1) +
+			GameRun.Int(GameConstants.tutorials[TutorialTrigger.Store2].pref, 0));
+		string[] store = GameRun.Screens(GameRun.Play("wait 3.5\nsend MainMenu ShowStore\nwait 4\nscreen\nsend Dialog Close\nwait 0.3\nscreen", prefs));
+		Assert.Contains("Upgrades make every launch go farther.", store[0]);
+		Assert.DoesNotContain("[DialogBox]", store[1]);
+		Assert.Contains("[Store]", store[1]);
 	}
 
 	static int Distance(string screen)
