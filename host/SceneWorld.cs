@@ -154,7 +154,8 @@ public static partial class SceneWorld
 			SoundEffect e = new SoundEffect();
 			e.key = key;
 			e.pathIfNoClip = key;
-			e.clip = Clip("Sounds/" + key);
+			// The seal's voices are loaded per seal from SealSounds/ (PlaySealSoundEffect): a path only.
+			e.clip = key.StartsWith("baby_seal") ? null : Clip("Sounds/" + key);
 			e.soundType = SoundType.UI;
 			e.randomPitch = key == GameConstants.SOUND_Bounce || key == GameConstants.SOUND_CoinCollect;
 			effects.Add(e);

@@ -70,9 +70,8 @@ public class SoundManager : MonoBehaviour {
 	private void Start () {
         // Refresh the sound settings
 		Refresh();
-		// Passing false mutes music and zeroes effect volume for each setting that is on, so
-		// nothing is heard until PauseMusic(true) is called.
-		PauseMusic(false);
+		// Passing true unmutes music and restores effect volume for each setting that is on.
+		PauseMusic(true);
 	}
 
 	private void Update () {
@@ -253,7 +252,7 @@ public class SoundManager : MonoBehaviour {
 		}
 		SoundEffect effect = soundsDict[key];
         // Stop the sound if its playing already
-		if (SoundIsPlaying(effect.clip.name)) {
+		if (SoundIsPlaying(effect.clip != null ? effect.clip.name : effect.pathIfNoClip)) {
 			foreach (AudioSource s in sourceUsed) {
 				if (s.clip.name == key) {
 					s.Stop();
@@ -292,7 +291,7 @@ public class SoundManager : MonoBehaviour {
 		}
 		SoundEffect effect = soundsDict[key];
         // Stop the sound if its playing already
-		if (SoundIsPlaying(effect.clip.name) && exclusive) {
+		if (SoundIsPlaying(effect.clip != null ? effect.clip.name : effect.pathIfNoClip) && exclusive) {
 			foreach (AudioSource s in sourceUsed) {
 				if (s.clip.name == key) {
 					s.Stop();
@@ -338,7 +337,7 @@ public class SoundManager : MonoBehaviour {
 		}
 		SoundEffect effect = soundsDict[key];
         // Stop the sound if its playing already
-		if (SoundIsPlaying(effect.clip.name)) {
+		if (SoundIsPlaying(effect.clip != null ? effect.clip.name : effect.pathIfNoClip)) {
 			foreach (AudioSource s in sourceUsed) {
 				if (s.clip.name == key) {
 					s.Stop();

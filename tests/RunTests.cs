@@ -43,6 +43,8 @@ public class RunTests
 			game.WaitFor(s => s.Contains("[MainMenu]"));
 			game.Send("wait 1\nsend MainMenu ShowStats");
 			stats = GameRun.Panel(game.WaitFor(s => s.Contains("[Stats]")), "Stats");
+			// The seal's voices at the bounces play from their path (they hold no clip).
+			Assert.DoesNotContain("Exception", game.Output());
 		}
 		Assert.Equal(distance, Number(stats, "TotalDistance"));
 		Assert.Equal(distance, Number(stats, "BestDistance"));
