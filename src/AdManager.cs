@@ -21,9 +21,15 @@ public class AdManager : MonoBehaviour {
 			PlayerPrefs.SetInt(firstPlayKey, 1);
 			failsBeforeAd = failsBeforeAdFirstTime;
 		}
-		YerdyCallbacks.YerdyConnected += () => {
-			canShowPullMessage = true;
-		};
+		YerdyCallbacks.YerdyConnected += YerdyConnected;
+	}
+
+	void YerdyConnected() {
+		canShowPullMessage = true;
+	}
+
+	void OnDestroy() {
+		YerdyCallbacks.YerdyConnected -= YerdyConnected;
 	}
 
 	void OnFailed() {

@@ -31,6 +31,8 @@ public class AlphaAndScalePulse : MonoBehaviour {
 		_sizeMin = initialSize;
 		
 		_rate = initialRate;
+		val = 0;
+		sign = 1;
 		
 		transform.localScale = Vector3.zero;
 		label.color = new Color(1,1,1,0);

@@ -66,9 +66,8 @@ public class AnimateNoTimescaling : MonoBehaviour {
 					OnComplete();
 			}
 			if (looping == true && i == frames.Length - 1) {
-				// The loop's ++i follows, so a looping cycle restarts at startFrame + 1, not
-				// startFrame.
-				i = startFrame;
+				// The loop's ++i follows, so a looping cycle restarts at startFrame.
+				i = startFrame - 1;
 			}
 		}
 	}

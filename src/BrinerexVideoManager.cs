@@ -235,6 +235,7 @@ public class BrinerexVideoManager : MonoBehaviour
     {
         BabySealControls.instance.watchingVideo = false;
         Dialog.instance.Block(false);
+        SoundManager.instance.PauseMusic(true);
         Dialog.instance.Close();
     }
 

@@ -80,7 +80,7 @@ public class FetchTimeThread {
 
 		// Only the first resolved address is tried, on the NTP port 123.
 		IPEndPoint ipEndPoint = new IPEndPoint(addresses[0], 123);
-		Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+		Socket socket = new Socket(ipEndPoint.AddressFamily, SocketType.Dgram, ProtocolType.Udp);
 		byte[] ntpData = new byte[48];
 		try {
 			socket.Connect(ipEndPoint);

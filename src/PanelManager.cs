@@ -95,6 +95,8 @@ public class PanelManager : MonoBehaviour {
 	IEnumerator ShowAfterClear(PanelType panelType, float wait, System.Action onShown = null) {
 	
 		yield return new WaitForSeconds(wait);
+		// A panel without tweens does not clear the flag that ShowPanel set.
+		inTransition = false;
 		panelDictionary[panelType].Show(onShown);
 	}
 

@@ -84,12 +84,11 @@ public class RewardPanel : SlidingPanel {
 		
 		if(remaining.TotalSeconds > 0) {			
 
-			// Separators differ from SetCurrentGift (" :" against " : "), so the label text
-			// changes after the first frame.
-			rewardButton.label.text = remaining.Hours + " :";
+			// Same H : MM : SS format as SetCurrentGift.
+			rewardButton.label.text = remaining.Hours + " : ";
 			if(remaining.Minutes < 10)
 				rewardButton.label.text += "0";
-			rewardButton.label.text += remaining.Minutes + " :";
+			rewardButton.label.text += remaining.Minutes + " : ";
 			if(remaining.Seconds < 10)
 				rewardButton.label.text += "0";
 			rewardButton.label.text += remaining.Seconds;

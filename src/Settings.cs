@@ -75,7 +75,9 @@ public class Settings : MonoBehaviour {
 	public void ToggleNotifications() {
 
 		notificationEnabled = !notificationEnabled;
-		LocalNotificationManagerNew.instance.SetLocalNotificationsEnabled(notificationEnabled);
+		if(LocalNotificationManagerNew.instance != null) {
+			LocalNotificationManagerNew.instance.SetLocalNotificationsEnabled(notificationEnabled);
+		}
 		UpdateDisplay();
 		
 		SoundManager.instance.PlaySoundEffect(GameConstants.SOUND_EquipItem);

@@ -9,6 +9,7 @@ public class SlidingPanel : MonoBehaviour {
 	/// An instant show snaps the tween to its shown end without playing it.
 	/// </summary>
 	public void Show(bool instant = false) {
+		CancelInvoke("DisableOnHide");
 		gameObject.SetActive(true);
 		isShowing = true;
 		if(instant) {
@@ -39,7 +40,9 @@ public class SlidingPanel : MonoBehaviour {
 			showTween.ResetForBackward();
 			showTween.PlayReverse();
 			// Deactivates once the reverse has had its full duration.
-			Invoke("DisableOnHide", showTween.duration);
+			if(disableOnHide) {
+				Invoke("DisableOnHide", showTween.duration);
+			}
 		}
 	}
 	

@@ -210,8 +210,6 @@ public class StoreHUD : MonoBehaviour {
 	}
 	
 	public void ShowClubs(bool shouldReposition = true) {
-			
-		shouldReposition = true;
 		
 		if(viewID == 1) {
 			return;	
