@@ -111,15 +111,21 @@ public class EventTests
 	public void ATutorialOpenedAfterTheThrowHoldsTheEventsEndOnlyWhileItIsUp()
 	{
 		string sky = GameRun.Int(GameConstants.tutorials[TutorialTrigger.NorthernLightsRecharge].pref, 1);
-		string prefs = GameRun.NewPrefs(GameRun.TutorialsSeen().Replace(sky, "") + Upgraded);
-		using (Session game = Launch("Addison", prefs)) {
-			WaitForEvent(game, "Addison");
-			game.Send("wait 0.4\n" + Repeat("swipe 400 0\nwait 0.1", 8));
-			string tutorial = game.WaitFor(s => s.Contains("[DialogBox]") || s.Contains("PauseButton: PAUSE"), 15);
-			Assert.Contains("Fly high into the sky", tutorial);
-			game.Send("wait 1.2\nsend Dialog Close");
-			string after = game.WaitFor(s => s.Contains("PauseButton: PAUSE"), 10);
-			Assert.DoesNotContain("[AddisonEvent]", after);
+		for (int tries = 1; ; tries++) {
+			using (Session game = Launch("Addison", GameRun.NewPrefs(GameRun.TutorialsSeen().Replace(sky, "") + Upgraded))) {
+				// A run that ends, or shows the sky tutorial, before the character starts over with
+				// the tutorial still unseen.
+				string met = game.WaitFor(s => s.Contains("[AddisonEvent]") || s.Contains("[GameOver]") || s.Contains("[DialogBox]"), 90);
+				if (!met.Contains("[AddisonEvent]") && tries < 8) continue;
+				Assert.Contains("[AddisonEvent]", met);
+				game.Send("wait 0.4\n" + Repeat("swipe 400 0\nwait 0.1", 8));
+				string tutorial = game.WaitFor(s => s.Contains("[DialogBox]") || s.Contains("PauseButton: PAUSE"), 15);
+				Assert.Contains("Fly high into the sky", tutorial);
+				game.Send("wait 1.2\nsend Dialog Close");
+				string after = game.WaitFor(s => s.Contains("PauseButton: PAUSE"), 10);
+				Assert.DoesNotContain("[AddisonEvent]", after);
+				return;
+			}
 		}
 	}
 }
