@@ -21,7 +21,7 @@ public class EventTests
 
 	/// <summary>
 	/// The screen once the character's event shows. A run that ends without meeting the
-	/// character is played again.
+	/// character is played again; about two runs in five miss it, so several may be needed.
 	/// </summary>
 	static string WaitForEvent(Session game, string character)
 	{
@@ -32,7 +32,7 @@ public class EventTests
 				game.Send("wait 1.2\nsend Dialog Close");
 			}
 			return screen.Contains("[" + character + "Event]");
-		}, 90);
+		}, 240);
 	}
 
 	static readonly string Upgraded = GameRun.Int("times_launched", 5) + GameRun.Int("TPMPower_Ugd", 5) + GameRun.Int("Power_Ugd", 5);
