@@ -86,12 +86,12 @@ public class CastDownLights : MonoBehaviour {
 				tailParticles.SetActive(false);
 				distance = hitInfo.distance;
 				
-				Vector2 viewPort = new Vector2(7,7);
+				Vector2 starBase = new Vector2(7,7);
 				// Star shrinks as the ground gets farther, from a base of 7; e.g. distance 3 gives
 				// scale 4 * starScaleFactor.
-				Vector2 projection = viewPort - new Vector2(hitInfo.distance, hitInfo.distance);
+				Vector2 starSize = starBase - new Vector2(hitInfo.distance, hitInfo.distance);
 				
-				star.transform.localScale = projection * starScaleFactor;
+				star.transform.localScale = starSize * starScaleFactor;
 								
 				if (hitInfo.collider.tag == "Coin") {
 					// A coin below reports a distance beyond range, the same as nothing being in

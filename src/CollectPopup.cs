@@ -52,12 +52,12 @@ public class CollectPopup : MonoBehaviour
         if (this.quantity % 5 == 1)
         {
             Vector3 playerPosition = CameraFollow.instance.GetPlayerPosition();
-            float num = playerPosition.y * -200f;
-            if (num > 350f)
+            float popupY = playerPosition.y * -200f;
+            if (popupY > 350f)
             {
-                num = 350f;
+                popupY = 350f;
             }
-            base.transform.localPosition = new Vector3(playerPosition.x * -200f + -50f, num, 0f);
+            base.transform.localPosition = new Vector3(playerPosition.x * -200f + -50f, popupY, 0f);
         }
     }
 

@@ -30,18 +30,18 @@ public class ObstacleBounce : MonoBehaviour
 		seal.SwitchSealState(SealState.Default);
 		seal.WatchSeal();
 		seal.Bounce(false, false);
-		Vector3 newForce = new Vector3(seal.rigidBody.velocity.x * this.bounciness.x, Mathf.Abs(seal.rigidBody.velocity.y) * this.bounciness.y, 0f);
+		Vector3 bounceVelocity = new Vector3(seal.rigidBody.velocity.x * this.bounciness.x, Mathf.Abs(seal.rigidBody.velocity.y) * this.bounciness.y, 0f);
 		if (this.shouldBounceUp)
 		{
 			BabySeal.instance.LaunchUp(5f);
 		}
 		// A bounce that would be almost flat gets a fixed upward speed of 5 so the seal leaves the
 		// surface.
-		if (newForce.y < 0.1f)
+		if (bounceVelocity.y < 0.1f)
 		{
-			newForce.y = 5f;
+			bounceVelocity.y = 5f;
 		}
-		seal.rigidBody.velocity = newForce;
+		seal.rigidBody.velocity = bounceVelocity;
 		yield return null;
 		yield break;
 	}

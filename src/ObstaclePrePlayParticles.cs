@@ -17,8 +17,8 @@ public class ObstaclePrePlayParticles : MonoBehaviour
 	/// </summary>
 	public void OnTriggerEnter(Collider other)
 	{
-		BabySeal component = other.gameObject.GetComponent<BabySeal>();
-		if (component != null)
+		BabySeal seal = other.gameObject.GetComponent<BabySeal>();
+		if (seal != null)
 		{
 			if (particles != null && !particles.isPlaying)
 			{

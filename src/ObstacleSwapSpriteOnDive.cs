@@ -13,13 +13,13 @@ public class ObstacleSwapSpriteOnDive : MonoBehaviour
 
 	private int framesHit;
 
-	private int random;
+	private int swapIndex;
 
 	private bool swapped;
 
 	public void Start()
 	{
-		this.random = UnityEngine.Random.Range(0, this.spriteToSwitchTo.Count);
+		this.swapIndex = UnityEngine.Random.Range(0, this.spriteToSwitchTo.Count);
 	}
 
 	public void SealIncoming(float distance)
@@ -28,7 +28,7 @@ public class ObstacleSwapSpriteOnDive : MonoBehaviour
 		// swapped makes the coin a one-time award until Reset.
 		if (this.framesHit > GameConstants.framesToHit && !this.swapped)
 		{
-			this.spriteToSwitchTo[this.random].enabled = true;
+			this.spriteToSwitchTo[this.swapIndex].enabled = true;
 			this.defaultSprite.enabled = false;
 			this.swapped = true;
 			PlayerInventory.instance.CollectCoin(1);
@@ -44,9 +44,9 @@ public class ObstacleSwapSpriteOnDive : MonoBehaviour
 	{
 		this.swapped = false;
 		// Disables the previously chosen sprite before a new one is picked.
-		this.spriteToSwitchTo[this.random].enabled = false;
+		this.spriteToSwitchTo[this.swapIndex].enabled = false;
 		this.defaultSprite.enabled = true;
 		this.framesHit = 0;
-		this.random = UnityEngine.Random.Range(0, this.spriteToSwitchTo.Count);
+		this.swapIndex = UnityEngine.Random.Range(0, this.spriteToSwitchTo.Count);
 	}
 }

@@ -10,10 +10,10 @@ public class ObstacleSwitchSealSpriteTo : MonoBehaviour
 	/// </summary>
 	private void OnTriggerEnter(Collider other)
 	{
-		BabySeal component = other.gameObject.GetComponent<BabySeal>();
-		if (component != null)
+		BabySeal seal = other.gameObject.GetComponent<BabySeal>();
+		if (seal != null)
 		{
-			component.SetSealPose(this.sealPose);
+			seal.SetSealPose(this.sealPose);
 		}
 	}
 

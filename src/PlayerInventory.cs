@@ -990,31 +990,31 @@ public class PlayerInventory :  MonoBehaviour {
 	
 	public List<Unlock> CheckForNewUnlocks() {
 		foreach (Seal seal in currentSeals) {
-			bool wasUnlocked = false;
+			bool wasLocked = false;
 			
-			// Here wasUnlocked means the seal was still locked before the recheck.
+			// Here wasLocked means the seal was still locked before the recheck.
 			if (!seal.isUnlocked) { // save if it was locked
-				wasUnlocked = true;	
+				wasLocked = true;	
 			}
 			
 			seal.RecheckUnlock(); // will update isUnlocked if he just unlocked
 			
-			if (wasUnlocked && seal.isUnlocked) { // if it was locked but now is unlocked
+			if (wasLocked && seal.isUnlocked) { // if it was locked but now is unlocked
 				Unlock unlock = new Unlock(seal.name, false, true);
 				currentUnlocks.Add(unlock);
 			}
 		}	
 		
 		foreach (Club club in currentClubs) {
-			bool wasUnlocked = false;
+			bool wasLocked = false;
 			
 			if (!club.isUnlocked) { // save if it was locked
-				wasUnlocked = true;	
+				wasLocked = true;	
 			}
 			
 			club.RecheckUnlock(); // will update isUnlocked if he just unlocked
 			
-			if (wasUnlocked && club.isUnlocked) { // if it was locked but now is unlocked
+			if (wasLocked && club.isUnlocked) { // if it was locked but now is unlocked
 				Unlock unlock = new Unlock(club.name, true, false);
 				currentUnlocks.Add(unlock);
 			}
