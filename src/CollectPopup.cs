@@ -72,7 +72,7 @@ public class CollectPopup : MonoBehaviour
         {
             this.sign = 1;
         }
-        this.sway += Time.deltaTime * this.swaySpeed * (float)this.sign;
+        this.sway += Time.deltaTime * this.swaySpeed * this.sign;
         this.curAlpha = Mathf.Lerp(this.curAlpha, 0f, Time.deltaTime * this.fadeSpeed);
         this.label.alpha = Mathf.Clamp(this.curAlpha, 0f, 1f);
         this.icon.alpha = Mathf.Clamp(this.curAlpha, 0f, 1f);

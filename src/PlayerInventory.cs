@@ -735,7 +735,7 @@ public class PlayerInventory :  MonoBehaviour {
 			}
 		}
 		foreach (Upgrade up in curUpgrades) {
-			current += (float)up.upgradeLevel / 5f;
+			current += up.upgradeLevel / 5f;
 		}
 		return (int)Mathf.Ceil(100f * current / total);
 	}
