@@ -34,7 +34,7 @@ public class BabySeal : MonoBehaviour
 
     [HideInInspector] public float step;
     [HideInInspector] public float lastXPos;
-    private int lastAirPos;
+    private int lastAirPoseIndex;
     
     private SealParticles _sealParticles;
     private Vector3 _previousFrameVelocity;
@@ -203,7 +203,7 @@ public class BabySeal : MonoBehaviour
         rigidBody.AddTorque(new Vector3(0, 0, Random.Range(-50f, -150f)));
         // Random start index; SetSealPose advances it by one before use, so the first air pose is
         // the one after this index.
-        lastAirPos = Random.Range(0, GameConstants.sealAirPoses.Length);
+        lastAirPoseIndex = Random.Range(0, GameConstants.sealAirPoses.Length);
         SetSealPose(SealPose.Air);
 
         WatchSeal();
@@ -517,19 +517,19 @@ public class BabySeal : MonoBehaviour
     /// </summary>
     public System.Collections.IEnumerator GaybotSequence()
     {
-        float first = Time.realtimeSinceStartup + 0.5f;
-        float last = Time.realtimeSinceStartup + GameConstants.gaybotDuration;
+        float gravityOnTime = Time.realtimeSinceStartup + 0.5f;
+        float endTime = Time.realtimeSinceStartup + GameConstants.gaybotDuration;
 
         CoinManager.instance.SpawnCoins(transform.position + new Vector3(5, 0, 0), new Vector2(1, 3), null);
         
-        while (Time.realtimeSinceStartup < first)
+        while (Time.realtimeSinceStartup < gravityOnTime)
         {
 		    yield return 0;
         }
 
         EnableGravity();
 
-        while (Time.realtimeSinceStartup < last)
+        while (Time.realtimeSinceStartup < endTime)
         {
 		    yield return 0;
         }
@@ -849,8 +849,8 @@ public class BabySeal : MonoBehaviour
                 poseName = GameConstants.sealIdlePose;
                 break;
             case SealPose.Air:
-                lastAirPos = (lastAirPos + 1) % (GameConstants.sealAirPoses.Length);
-                poseName = GameConstants.sealAirPoses[lastAirPos];
+                lastAirPoseIndex = (lastAirPoseIndex + 1) % (GameConstants.sealAirPoses.Length);
+                poseName = GameConstants.sealAirPoses[lastAirPoseIndex];
                 break;
             case SealPose.Stopped:
                 poseName = GameConstants.sealStopPose;

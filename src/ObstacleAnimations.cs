@@ -45,16 +45,16 @@ public class ObstacleAnimations : MonoBehaviour
 	{
 	}
 
-	public void ObstaclePropsSetActive(bool b = true)
+	public void ObstaclePropsSetActive(bool active = true)
 	{
 		// StartCoroutine fails on an inactive object, so idle is only restarted while active.
 		if (base.gameObject.activeSelf)
 		{
 			this.StartIdle();
 		}
-		foreach (GameObject gameObject in this.toHide)
+		foreach (GameObject prop in this.toHide)
 		{
-			gameObject.SetActive(b);
+			prop.SetActive(active);
 		}
 	}
 

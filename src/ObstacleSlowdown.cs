@@ -18,20 +18,20 @@ public class ObstacleSlowdown : MonoBehaviour
 
 	private void OnTriggerEnter(Collider other)
 	{
-		BabySeal component = other.gameObject.GetComponent<BabySeal>();
-		if (component == null)
+		BabySeal seal = other.gameObject.GetComponent<BabySeal>();
+		if (seal == null)
 		{
 			return;
 		}
-		if (component.rigidBody.velocity.x < this.minSpeed)
+		if (seal.rigidBody.velocity.x < this.minSpeed)
 		{
 			Debug.LogError("Activate wall sequence");
-			component.HitWall();
+			seal.HitWall();
 			return;
 		}
-		Vector3 velocity = component.rigidBody.velocity;
+		Vector3 velocity = seal.rigidBody.velocity;
 		// E.g. vx 20 with factor 0.7 and modifier 1 becomes 14.
 		velocity.x = velocity.x * this.slowDownFactor * PlayerInventory.instance.GetResistanceModifier();
-		component.rigidBody.velocity = velocity;
+		seal.rigidBody.velocity = velocity;
 	}
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 public class TackleDeadSeal : MonoBehaviour {
 
     // Private Variables
-	private ObstacleRun _or;
+	private ObstacleRun _obstacleRun;
 	private Obstacle _obstacle;
 	private bool _tackleSeal;
 	private SealParticles _sealParticles;
@@ -20,8 +20,8 @@ public class TackleDeadSeal : MonoBehaviour {
 		// Resets the flip from an earlier tackle when the obstacle is used again.
 		transform.rotation = Quaternion.Euler(Vector3.zero);
 		// On the first enable Start has not run yet, so these are still null.
-		if(_or) {
-			_or.enabled = true;
+		if(_obstacleRun) {
+			_obstacleRun.enabled = true;
 		}
 		if(_obstacle) {
 			_obstacle.enabled = true;
@@ -35,7 +35,7 @@ public class TackleDeadSeal : MonoBehaviour {
 	
     // Get components
 	void Start () {
-		_or = GetComponent<ObstacleRun>();
+		_obstacleRun = GetComponent<ObstacleRun>();
 		_obstacle = GetComponent<Obstacle>();
 		_sealParticles = BabySeal.instance.gameObject.GetComponent<SealParticles>();
 	}
@@ -62,7 +62,7 @@ public class TackleDeadSeal : MonoBehaviour {
 
     // Disable movement and collison and slide towards the seal
 	void TackleSeal () {
-		_or.enabled = false;
+		_obstacleRun.enabled = false;
 		_obstacle.enabled = false;
 		_tackleSeal = true;
 		// Turns round to face a seal that is to its left.
