@@ -24,6 +24,6 @@ public class OctoberSpecialEvent : MonoBehaviour, ISpecialEvent
 	public void AddPower(int count)
 	{
 		// The brow rises from 0 to 10 as count reaches numberOfOctoberTaps; e.g. 5 of 10 gives 5.
-		this.brow.localPosition = new Vector3(0f, (float)count / (float)GameConstants.numberOfOctoberTaps * 10f, 0f);
+		this.brow.localPosition = new Vector3(0f, (float)count / GameConstants.numberOfOctoberTaps * 10f, 0f);
 	}
 }

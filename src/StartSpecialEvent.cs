@@ -72,10 +72,9 @@ public class StartSpecialEvent : MonoBehaviour {
 		float endTime = duration + Time.realtimeSinceStartup;
 		while(Time.realtimeSinceStartup < endTime) {
 			if(BabySealControls.instance.isPaused) {
-				float timeDiff = Time.unscaledDeltaTime;
 				// While paused each frame's real time is added, so the end moves later by as
 				// long as the game is paused.
-				endTime += timeDiff;
+				endTime += Time.unscaledDeltaTime;
 			}
 			// Resume is called every frame during the last 0.75 seconds.
 			if(Time.realtimeSinceStartup > endTime - 0.75f) {
