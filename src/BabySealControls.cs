@@ -475,8 +475,8 @@ public class BabySealControls : MonoBehaviour
                 switch (touch.phase)
                 {
                     case TouchPhase.Moved:
-                        float sw = Mathf.Abs(touch.deltaPosition.x) + Mathf.Abs(touch.deltaPosition.y);
-                        _currentAddison.AddSwipeMagnitude(sw);
+                        float swipeMagnitude = Mathf.Abs(touch.deltaPosition.x) + Mathf.Abs(touch.deltaPosition.y);
+                        _currentAddison.AddSwipeMagnitude(swipeMagnitude);
                         break;
 
                     default:

@@ -21,7 +21,7 @@ public class Obstacle : MonoBehaviour {
 	public Obstacle[] collection;
 
 	private OnHitSwitchTo _onHitSwitchTo;
-	private ObstacleRandomize _poacher;
+	private ObstacleRandomize _obstacleRandomize;
 
 	public bool isBirdUpgrade;
 	public bool isSupporter;
@@ -52,7 +52,7 @@ public class Obstacle : MonoBehaviour {
 			_startSprite = _obstacleSprite.spriteName;
 		}
 
-		_poacher = GetComponent<ObstacleRandomize>();
+		_obstacleRandomize = GetComponent<ObstacleRandomize>();
 		_onHitSwitchTo = GetComponentInChildren<OnHitSwitchTo>();
 		_obstacleSwapSpriteOnDive = GetComponent<ObstacleSwapSpriteOnDive>();
 		_obstacleAnimations = GetComponent<ObstacleAnimations>();

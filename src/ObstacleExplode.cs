@@ -39,12 +39,12 @@ public class ObstacleExplode : MonoBehaviour
 	/// </summary>
 	private void Start()
 	{
-		Obstacle component = base.GetComponent<Obstacle>();
-		this.isBirdUpgrade = component.isBirdUpgrade;
-		this.isSupporter = component.isSupporter;
-		this.isCoins = component.isCoins;
-		this.isCharacter = component.isCharacter;
-		this.isVehicle = component.isVehicle;
+		Obstacle obstacle = base.GetComponent<Obstacle>();
+		this.isBirdUpgrade = obstacle.isBirdUpgrade;
+		this.isSupporter = obstacle.isSupporter;
+		this.isCoins = obstacle.isCoins;
+		this.isCharacter = obstacle.isCharacter;
+		this.isVehicle = obstacle.isVehicle;
 	}
 
 	private void HitBySeal(BabySeal seal)

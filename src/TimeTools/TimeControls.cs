@@ -26,17 +26,17 @@ namespace TimeTools {
 			Time.timeScale = 1;
 		}
 
-		public void StopTime(float p){
-			StartCoroutine(DoStopTime(p));
+		public void StopTime(float duration){
+			StartCoroutine(DoStopTime(duration));
 		}
 		
 		/// <summary>
-		/// Freezes game time for p real seconds, then always restores a scale of 1, not the scale
+		/// Freezes game time for duration real seconds, then always restores a scale of 1, not the scale
 		/// in use before.
 		/// </summary>
-		IEnumerator DoStopTime(float p){
+		IEnumerator DoStopTime(float duration){
 			Time.timeScale = 0;
-			float pauseEndTime = Time.realtimeSinceStartup + p;
+			float pauseEndTime = Time.realtimeSinceStartup + duration;
 			while(Time.realtimeSinceStartup < pauseEndTime) {
 				yield return 0;
 			}
