@@ -117,8 +117,7 @@ public class Challenge {
 	}
 
 	public static Challenge CreateEmptyChallenge() {
-		Challenge challenge = new Challenge(ChallengeType.None);
-		return challenge;
+		return new Challenge(ChallengeType.None);
 	}
 
 	public static Challenge LoadCurrent() {

@@ -44,8 +44,7 @@ public class FetchTime : MonoBehaviour {
 	}
 
 	public bool TimeHasBeenFetched() {
-		bool ret = DateTime.MinValue != GetNtpTime();
-		return ret;
+		return DateTime.MinValue != GetNtpTime();
 	}
 
 	public void GetNetworkTime(string ntpServer = TIME_SERVER) {
