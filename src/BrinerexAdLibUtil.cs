@@ -11,14 +11,14 @@ static public class BrinerexAdLibUtil {
 		if (roundRobin) {
 			int i = cloudOrder.IndexOf(lastNetwork);
 			if (i >= 0) {
-				List<string> startAt = new List<string>();
+				List<string> rotatedOrder = new List<string>();
 				for (int j = i + 1; j < cloudOrder.Count; j++) {
-					startAt.Add (cloudOrder[j]);
+					rotatedOrder.Add (cloudOrder[j]);
 				}
 				for (int j = 0; j <= i; j++) {
-					startAt.Add (cloudOrder[j]);
+					rotatedOrder.Add (cloudOrder[j]);
 				}
-				return startAt;
+				return rotatedOrder;
 			} else {
 				return cloudOrder;
 			}

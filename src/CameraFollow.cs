@@ -103,11 +103,11 @@ public class CameraFollow : MonoBehaviour {
 		}
 		else {
 			targetPos = target.position +  offset;
-			float fallingMagnitude = BabySeal.instance.rigidBody.velocity.y;
+			float velocityY = BabySeal.instance.rigidBody.velocity.y;
 			// Looks ahead when falling: 0.15 per unit of downward speed, capped at fallingOffset;
 			// e.g. speed -10 gives 1.5.
-			float fallingOffsetY = Mathf.Min(-fallingMagnitude * 0.15f, fallingOffset);
-			if (fallingMagnitude < 0) {
+			float fallingOffsetY = Mathf.Min(-velocityY * 0.15f, fallingOffset);
+			if (velocityY < 0) {
 				targetPos += new Vector3(0f, -fallingOffsetY, 0f);
 			}
 			// Flying (outside the GayBot state) may drop to minY; otherwise the floor is

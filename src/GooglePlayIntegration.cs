@@ -70,9 +70,9 @@ public class GooglePlayIntegration : MonoBehaviour
 		GooglePlayGames.PlayGamesPlatform.DebugLogEnabled = true;
 		GooglePlayGames.PlayGamesPlatform.Activate();
 
-		bool hasDoneInitialAttempt = !PlayerPrefs.HasKey(HasDoneInitialAttempt) || PlayerPrefs.HasKey(HasLoggedIn);
+		bool shouldAuthenticate = !PlayerPrefs.HasKey(HasDoneInitialAttempt) || PlayerPrefs.HasKey(HasLoggedIn);
 
-		if (hasDoneInitialAttempt && !loggedIn && !authenticationFailed) {
+		if (shouldAuthenticate && !loggedIn && !authenticationFailed) {
 			PlayerPrefs.SetInt(HasDoneInitialAttempt, 1);
 			Authenticate();
 		}

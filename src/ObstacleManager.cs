@@ -462,9 +462,9 @@ public class ObstacleManager : MonoBehaviour
                 }
 
                 if (distFromOrigin > 6000) {
-                    int mVal = distFromOrigin - 5000;
+                    int distPast5000 = distFromOrigin - 5000;
 
-                    numModifys = (int)Mathf.Min (15, mVal / 1000);
+                    numModifys = (int)Mathf.Min (15, distPast5000 / 1000);
 
                     for (int i = 0; i < numModifys; ++i) {
                         difficultyMod *= 0.75f;
@@ -476,11 +476,11 @@ public class ObstacleManager : MonoBehaviour
             if (distFromOrigin < 1000) {
                 return false;
             } else {
-                int mVal = distFromOrigin - 1000;
+                int distPast1000 = distFromOrigin - 1000;
 
                 // Unarmed poachers start at 25% at distance 1000 and rise linearly to 100% at
                 // distance 21000.
-                difficultyMod = 100f * Mathf.Min (1.0f, (0.0000375f * (float)mVal) + 0.25f);
+                difficultyMod = 100f * Mathf.Min (1.0f, (0.0000375f * (float)distPast1000) + 0.25f);
         }
             break;
         }
@@ -565,16 +565,16 @@ public class ObstacleManager : MonoBehaviour
 	      	  if (BabySeal.instance.transform.localPosition.x > sealXPosToStartObstacles)
 	      	  {
 	                //position du seal transformée en coordonnées locales du manager
-	      		  Vector3 b = transform.InverseTransformPoint(BabySeal.instance.transform.position);
+	      		  Vector3 sealLocalPos = transform.InverseTransformPoint(BabySeal.instance.transform.position);
 
 	                //distance entre la position 'locale' du basyseal et la dernière position (locale) de l'obstacle spawné
-	      		  float offsetWidth = b.x - lastObstacleSpawnPoint.x;
+	      		  float distSinceLastSpawn = sealLocalPos.x - lastObstacleSpawnPoint.x;
 
 	                //Si la distance est plus grande que la distance minimum à checker, on initialise la position du prochain obstacle
-	      		  if(offsetWidth > nextDistToCheck)
+	      		  if(distSinceLastSpawn > nextDistToCheck)
 	      		  {
 	      			  // New obstacles appear 1600 local units ahead of the seal, off screen.
-	      			  float xPos = b.x + 1600;
+	      			  float xPos = sealLocalPos.x + 1600;
 	      			  if (UnityEngine.Random.value <= chanceToSpawn)
 	      			  {
 	      				  // Random.value adds a jitter of under one unit to x.
