@@ -455,7 +455,7 @@ public class ObstacleManager : MonoBehaviour
             // beyond 5000, up to 15 steps. Example: distance 7500 gives 100 * 0.8^5 * 0.75^2,
             // about 18.4%.
             if (distFromOrigin > 1000) {
-                int numModifys = (int)Mathf.Min (5, distFromOrigin / 1000);
+                int numModifys = Mathf.Min (5, distFromOrigin / 1000);
 
                 for (int i = 0; i < numModifys; ++i) {
                     difficultyMod *= 0.8f;
@@ -464,7 +464,7 @@ public class ObstacleManager : MonoBehaviour
                 if (distFromOrigin > 6000) {
                     int distPast5000 = distFromOrigin - 5000;
 
-                    numModifys = (int)Mathf.Min (15, distPast5000 / 1000);
+                    numModifys = Mathf.Min (15, distPast5000 / 1000);
 
                     for (int i = 0; i < numModifys; ++i) {
                         difficultyMod *= 0.75f;
@@ -480,7 +480,7 @@ public class ObstacleManager : MonoBehaviour
 
                 // Unarmed poachers start at 25% at distance 1000 and rise linearly to 100% at
                 // distance 21000.
-                difficultyMod = 100f * Mathf.Min (1.0f, (0.0000375f * (float)distPast1000) + 0.25f);
+                difficultyMod = 100f * Mathf.Min (1.0f, (0.0000375f * distPast1000) + 0.25f);
         }
             break;
         }
