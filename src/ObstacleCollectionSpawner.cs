@@ -24,13 +24,13 @@ public class ObstacleCollectionSpawner : MonoBehaviour
 		
 		foreach(Vector2 v in GameConstants.coinConfigurations[index])
 		{		
-			GameObject tempGo = Instantiate(CoinManager.instance.collectionCoin) as GameObject;
-			tempGo.transform.parent = transform;
+			GameObject coin = Instantiate(CoinManager.instance.collectionCoin) as GameObject;
+			coin.transform.parent = transform;
 			// Pattern coordinates are in grid units, scaled by seperation into local space.
-			tempGo.transform.localPosition = v * seperation;
+			coin.transform.localPosition = v * seperation;
 			// Scale is reset after parenting so the coin keeps unit scale locally.
-			tempGo.transform.localScale = Vector3.one;
-			obstacles.Add(tempGo);
+			coin.transform.localScale = Vector3.one;
+			obstacles.Add(coin);
 		}
 	}
 }

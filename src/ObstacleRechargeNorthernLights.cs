@@ -12,8 +12,8 @@ public class ObstacleRechargeNorthernLights : MonoBehaviour
 	private void HitBySeal(BabySeal seal)
 	{
 		// The cast truncates; e.g. 10 times 1.25 gives 12.
-		int num = (int)((float)this.refillAmount * PlayerInventory.instance.GetRefillModifier());
-		PlayerInventory.instance.GainBoostPower(num);
+		int refill = (int)((float)this.refillAmount * PlayerInventory.instance.GetRefillModifier());
+		PlayerInventory.instance.GainBoostPower(refill);
 		PlayerInventory.instance.GainBoostPower(this.fixedAmount);
 	}
 }

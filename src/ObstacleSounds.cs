@@ -23,8 +23,8 @@ public class ObstacleSounds : MonoBehaviour
 
 	private void Start()
 	{
-		Obstacle component = base.GetComponent<Obstacle>();
-		this.minSpeed = component.minSpeed;
+		Obstacle obstacle = base.GetComponent<Obstacle>();
+		this.minSpeed = obstacle.minSpeed;
 	}
 
 	private void HitBySeal(BabySeal seal)
@@ -72,14 +72,14 @@ public class ObstacleSounds : MonoBehaviour
 		else
 		{
 			// An empty randomSound array throws when used.
-			int num = UnityEngine.Random.Range(0, this.randomSound.Length);
+			int soundIndex = UnityEngine.Random.Range(0, this.randomSound.Length);
 			if (this.isSealSound)
 			{
-				SoundManager.instance.PlaySealSoundEffect(this.randomSound[num], 0f, this.exclusive);
+				SoundManager.instance.PlaySealSoundEffect(this.randomSound[soundIndex], 0f, this.exclusive);
 			}
 			else
 			{
-				SoundManager.instance.PlaySoundEffect(this.randomSound[num], 0f, this.exclusive);
+				SoundManager.instance.PlaySoundEffect(this.randomSound[soundIndex], 0f, this.exclusive);
 			}
 		}
 	}

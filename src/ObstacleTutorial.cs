@@ -9,13 +9,13 @@ public class ObstacleTutorial : MonoBehaviour
 
 	public bool usesProximity;
 
-	private bool tutorial;
+	private bool tutorialPending;
 
 	private void Start()
 	{
 		if (this.usesProximity)
 		{
-			this.tutorial = !PlayerInventory.instance.HasViewedTutorial(this.trigger);
+			this.tutorialPending = !PlayerInventory.instance.HasViewedTutorial(this.trigger);
 		}
 	}
 
@@ -23,20 +23,20 @@ public class ObstacleTutorial : MonoBehaviour
 	{
 		if (this.usesProximity)
 		{
-			this.tutorial = !PlayerInventory.instance.HasViewedTutorial(this.trigger);
+			this.tutorialPending = !PlayerInventory.instance.HasViewedTutorial(this.trigger);
 		}
 	}
 
 	private void Update()
 	{
-		if (this.tutorial)
+		if (this.tutorialPending)
 		{
-			float num = base.transform.position.x - BabySeal.instance.transform.position.x;
+			float distanceAhead = base.transform.position.x - BabySeal.instance.transform.position.x;
 			// Fires once when within 5 units ahead and below height 6.
-			if (num < 5f && BabySeal.instance.GetHeight() < 6)
+			if (distanceAhead < 5f && BabySeal.instance.GetHeight() < 6)
 			{
 				Dialog.instance.ShowTutorial(this.trigger, null);
-				this.tutorial = false;
+				this.tutorialPending = false;
 			}
 		}
 	}

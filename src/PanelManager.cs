@@ -106,9 +106,9 @@ public class PanelManager : MonoBehaviour {
 
 		foreach(KeyValuePair<PanelType, PanelTransition> pair in panelDictionary) {
 			if(pair.Value.isShowing) {
-				float d = pair.Value.Hide();
-				if(delay < d)
-					delay = d;
+				float hideDuration = pair.Value.Hide();
+				if(delay < hideDuration)
+					delay = hideDuration;
 			}
 		}
 
