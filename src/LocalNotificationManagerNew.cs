@@ -227,7 +227,7 @@ public class LocalNotificationManagerNew : MonoBehaviour
             newNotification.alertBody = message;
             // Seconds to milliseconds. A float only holds about seven significant digits, so
             // current Unix times lose precision at the scale of minutes.
-            newNotification.notifyTime = (long)(fireDate * (long)1000);
+            newNotification.notifyTime = (long)(fireDate * 1000);
             
             AndroidNotificationBinding.AddNotification(newNotification);
         }

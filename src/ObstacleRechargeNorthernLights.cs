@@ -12,7 +12,7 @@ public class ObstacleRechargeNorthernLights : MonoBehaviour
 	private void HitBySeal(BabySeal seal)
 	{
 		// The cast truncates; e.g. 10 times 1.25 gives 12.
-		int refill = (int)((float)this.refillAmount * PlayerInventory.instance.GetRefillModifier());
+		int refill = (int)(this.refillAmount * PlayerInventory.instance.GetRefillModifier());
 		PlayerInventory.instance.GainBoostPower(refill);
 		PlayerInventory.instance.GainBoostPower(this.fixedAmount);
 	}
