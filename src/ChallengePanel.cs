@@ -23,13 +23,13 @@ public class ChallengePanel : SlidingPanel {
 				challengeDescription.text = challenge.description;
 				// Progress is capped at the goal so the display never exceeds it, e.g. 7/5 shows
 				// 5/5.
-				int value = Mathf.Min(ChallengeRecorder.instance.GetCurrentProgress(), challenge.amount);
+				int progress = Mathf.Min(ChallengeRecorder.instance.GetCurrentProgress(), challenge.amount);
 				// A zero goal, such as the None challenge, shows no progress text.
 				if(challenge.amount <= 0) {
 					challengeProgress.text = string.Empty;
 				}
 				else {
-					challengeProgress.text = value+"/"+challenge.amount;
+					challengeProgress.text = progress+"/"+challenge.amount;
 				}
 			}
 			else {

@@ -62,8 +62,8 @@ public class GaybotFlashRed : MonoBehaviour
 		{
 			// Rises and falls once per pulse: 0 at the start of a pulse, maxAlpha halfway.
 			phase += Time.deltaTime * rate;
-			float val = Mathf.Abs(Mathf.Sin(phase * Mathf.PI));
-			overlay.alpha = minAlpha + (maxAlpha - minAlpha) * val;
+			float pulse = Mathf.Abs(Mathf.Sin(phase * Mathf.PI));
+			overlay.alpha = minAlpha + (maxAlpha - minAlpha) * pulse;
 		}
 		else
 		{

@@ -38,7 +38,7 @@ public class RotateAimer : MonoBehaviour
 	public void SetPowerLevel(float power)
 	{
 		currentPower = power;
-		float degreeMin = (currentPower - GameConstants.minAddisonPower) / (GameConstants.maxAddisonPower - GameConstants.minAddisonPower);
-		this.transform.rotation = Quaternion.Euler(new Vector3(0, 0, degreeMin * -180));
+		float powerFraction = (currentPower - GameConstants.minAddisonPower) / (GameConstants.maxAddisonPower - GameConstants.minAddisonPower);
+		this.transform.rotation = Quaternion.Euler(new Vector3(0, 0, powerFraction * -180));
 	}
 }

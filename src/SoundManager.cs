@@ -198,8 +198,8 @@ public class SoundManager : MonoBehaviour {
 	}
 
     // Used in restore volume
-    public void SetSoundVolume(float v) {
-        soundVolume = v;
+    public void SetSoundVolume(float volume) {
+        soundVolume = volume;
     }
 
     // Used to play a sound backwards 
@@ -376,10 +376,10 @@ public class SoundManager : MonoBehaviour {
 	}
 
     // Used to check if a sound is playing. 
-	private bool SoundIsPlaying (string key) {
+	private bool SoundIsPlaying (string clipName) {
 		// Compares clip names, so any source that has played that clip before counts as playing.
 		foreach (AudioSource s in sourceUsed) {
-			if (s.clip.name == key) {
+			if (s.clip.name == clipName) {
 				return true;
 			}
 		}
