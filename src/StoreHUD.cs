@@ -160,12 +160,12 @@ public class StoreHUD : MonoBehaviour {
 			upgradeItems = new UpgradeItem[count];
 			
 			for(int i = 0; i < count; i++) {
-				GameObject tmp = Instantiate(Resources.Load("UpgradeButton") as GameObject) as GameObject;
-				tmp.transform.parent = upgradeGrid.transform;
-				tmp.transform.localScale = Vector3.one;
-				tmp.transform.localPosition = new Vector3(0, i * -275, 0);
+				GameObject button = Instantiate(Resources.Load("UpgradeButton") as GameObject) as GameObject;
+				button.transform.parent = upgradeGrid.transform;
+				button.transform.localScale = Vector3.one;
+				button.transform.localPosition = new Vector3(0, i * -275, 0);
 				
-				upgradeItems[i] = tmp.GetComponent<UpgradeItem>();
+				upgradeItems[i] = button.GetComponent<UpgradeItem>();
 				
 			}
 		}
@@ -229,12 +229,12 @@ public class StoreHUD : MonoBehaviour {
 			clubItems = new ClubItem[count];
 			
 			for(int i = 0; i < count; i++) {
-				GameObject tmp = Instantiate(Resources.Load("ClubsButton") as GameObject) as GameObject;
-				tmp.transform.parent = clubsGrid.transform;
-				tmp.transform.localScale = Vector3.one;
-				tmp.transform.localPosition = new Vector3(0, i * -275, 0);
+				GameObject button = Instantiate(Resources.Load("ClubsButton") as GameObject) as GameObject;
+				button.transform.parent = clubsGrid.transform;
+				button.transform.localScale = Vector3.one;
+				button.transform.localPosition = new Vector3(0, i * -275, 0);
 				
-				clubItems[i] = tmp.GetComponent<ClubItem>();
+				clubItems[i] = button.GetComponent<ClubItem>();
 			}
 		}
 		
@@ -282,13 +282,13 @@ public class StoreHUD : MonoBehaviour {
 			sealItems = new SealItem[count];
 			
 			for(int i = 0; i < count; i++) {
-				GameObject tmp = Instantiate(Resources.Load("SealButton") as GameObject) as GameObject;
+				GameObject button = Instantiate(Resources.Load("SealButton") as GameObject) as GameObject;
 				
-				tmp.transform.parent = sealsGrid.transform;
-				tmp.transform.localScale = Vector3.one;
-				tmp.transform.localPosition = new Vector3(0, i * -275, 0);
+				button.transform.parent = sealsGrid.transform;
+				button.transform.localScale = Vector3.one;
+				button.transform.localPosition = new Vector3(0, i * -275, 0);
 				
-				sealItems[i] = tmp.GetComponent<SealItem>();
+				sealItems[i] = button.GetComponent<SealItem>();
 			}
 		}
 		
@@ -340,13 +340,13 @@ public class StoreHUD : MonoBehaviour {
 			storeItems = new StoreItem[count];
 			
 			for(int i = 0; i < count; i++) {
-				GameObject tmp = Instantiate(Resources.Load("StoreButton") as GameObject) as GameObject;
+				GameObject button = Instantiate(Resources.Load("StoreButton") as GameObject) as GameObject;
 				
-				tmp.transform.parent = itemsGrid.transform;
-				tmp.transform.localScale = Vector3.one;
-				tmp.transform.localPosition = new Vector3(0, i * -275, 0);
+				button.transform.parent = itemsGrid.transform;
+				button.transform.localScale = Vector3.one;
+				button.transform.localPosition = new Vector3(0, i * -275, 0);
 				
-				storeItems[i] = tmp.GetComponent<StoreItem>();
+				storeItems[i] = button.GetComponent<StoreItem>();
 			}
 		}
 		
@@ -380,10 +380,10 @@ public class StoreHUD : MonoBehaviour {
 	/// ShowSeals(false). With no current tab, only the coins and new-unlock icons update.
 	/// </summary>
 	public void RefreshView(bool shouldKeepPage = false) {
-		int temp = viewID;
+		int shownView = viewID;
 		viewID = -1;
 		keepPage = shouldKeepPage;
-		switch(temp) {
+		switch(shownView) {
 		case 0:
 			ShowUpgrades(!shouldKeepPage);
 			break;
