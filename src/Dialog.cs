@@ -31,7 +31,7 @@ public class Dialog : MonoBehaviour {
     private System.Action OnConfirmButton;
 
 	public TutorialTrigger nextPage;
-	private System.Action action;
+	private System.Action closeCallback;
 	private bool shouldResume;
 	private bool shouldBlock;
 
@@ -123,10 +123,10 @@ public class Dialog : MonoBehaviour {
 		string description = GameConstants.tutorials[trigger].description;
 		string pref = GameConstants.tutorials[trigger].pref;
 		nextPage = GameConstants.tutorials[trigger].nextPage;
-		// A null callback keeps any earlier action, so a chained page still runs the first page's
+		// A null callback keeps any earlier closeCallback, so a chained page still runs the first page's
 		// callback when the chain ends.
 		if(callback != null) {
-			action = callback;
+			closeCallback = callback;
 		}
 
 		// The title is always cleared, and the title read above is never shown.
@@ -196,10 +196,10 @@ public class Dialog : MonoBehaviour {
 		// A dialog closed by its button no longer answers the back button.
 		BackButtonManager.Instance.OnPopupBackButtonPressed(null);
 
-		if(action != null)
-			action();
+		if(closeCallback != null)
+			closeCallback();
 
-		action = null;
+		closeCallback = null;
 
 		BabySealControls.instance.isPaused = false;
 		panel.gameObject.SetActive(false);
