@@ -190,10 +190,10 @@ public static partial class SceneUI
 	static UISprite[] Pips(GameObject parent, float x, float y, bool active)
 	{
 		GameObject pips = Group(parent, "Pips", x, y);
-		UISprite[] array = new UISprite[5];
-		for (int i = 0; i < array.Length; i++) {
-			array[i] = Sprite(pips, "Pip" + (i + 1), "upgrade_pip", i * 40f, 0f, active);
+		UISprite[] sprites = new UISprite[5];
+		for (int i = 0; i < sprites.Length; i++) {
+			sprites[i] = Sprite(pips, "Pip" + (i + 1), "upgrade_pip", i * 40f, 0f, active);
 		}
-		return array;
+		return sprites;
 	}
 }

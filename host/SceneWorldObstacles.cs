@@ -346,11 +346,11 @@ public static partial class SceneWorld
 			c.mainBodyAnimation = Part(o, "Body", prefix + "event_01");
 			c.armAnimation = Part(o, "Arm", prefix + "arm_01");
 		} else {
-			ObstacleOctober c = With<ObstacleOctober>(o);
-			c.sealLaunchPoint = launch;
-			c.seal = held;
-			c.runningAnimation = Part(o, "Running", prefix + "run_01");
-			c.bodyAnimation = Part(o, "Body", prefix + "portal_01");
+			ObstacleOctober october = With<ObstacleOctober>(o);
+			october.sealLaunchPoint = launch;
+			october.seal = held;
+			october.runningAnimation = Part(o, "Running", prefix + "run_01");
+			october.bodyAnimation = Part(o, "Body", prefix + "portal_01");
 		}
 		return o;
 	}
