@@ -102,7 +102,7 @@ public class ClubItem : MonoBehaviour
                 }
                 else
                 {
-                    this.description.text = (this.description.text = clubInfo.unlockDescription);
+                    this.description.text = clubInfo.unlockDescription;
                     this.price.text = PlayerInventory.instance.GetClubProgress(clubInfo.clubType);
                 }
                 this.coinIcon.SetActive(false);
@@ -188,7 +188,7 @@ public class ClubItem : MonoBehaviour
         }
         SoundManager.instance.PlaySoundEffect(GameConstants.SOUND_Error, 0f, false);
         // If the player confirms, the store switches to the items view so they can buy coins.
-        Dialog.instance.ShowConfirmation("You do not have enough coins, would you like to purchase some from the store?", new Action(StoreHUD.instance.ShowItems));
+        Dialog.instance.ShowConfirmation("You do not have enough coins, would you like to purchase some from the store?", StoreHUD.instance.ShowItems);
     }
 
     private void EquipClub()
