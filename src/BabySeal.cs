@@ -818,11 +818,11 @@ public class BabySeal : MonoBehaviour
         SetSealPose(SealPose.Idle);
     }
 
-    public void SwitchSealState(SealState eventName)
+    public void SwitchSealState(SealState state)
     {
-        _currentState = eventName;
+        _currentState = state;
 
-        switch (eventName)
+        switch (state)
         {
             case SealState.Addison:
                 _currentSpecialEventUI = EventManager.instance.addison.gameObject;

@@ -17,8 +17,8 @@ public class EventManager : MonoBehaviour
 
     public delegate void SealDied();
     public delegate void NewRound();
-    public delegate void EventStart(SealState eventName);
-    public delegate void EventEnd(SealState eventName);
+    public delegate void EventStart(SealState state);
+    public delegate void EventEnd(SealState state);
 
     public static event SealDied onSealDied;
     /// <summary>
@@ -61,18 +61,18 @@ public class EventManager : MonoBehaviour
             onNewRound();
     }
 
-    public void AnnounceEventStart(SealState eventName)
+    public void AnnounceEventStart(SealState state)
     {
         if(onEventStart != null)
-            onEventStart(eventName);
+            onEventStart(state);
         // The flag is set after handlers run, so a handler calling IsInSpecialEvent still sees the
         // previous state.
         this._inSpecialEvent = true;
     }
-    public void AnnounceEventEnd(SealState eventName)
+    public void AnnounceEventEnd(SealState state)
     {
         if(onEventEnd != null)
-            onEventEnd(eventName);
+            onEventEnd(state);
         this._inSpecialEvent = false;
     }
 
