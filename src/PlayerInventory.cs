@@ -861,17 +861,17 @@ public class PlayerInventory :  MonoBehaviour {
 	}
 	
 	public int GetNumberOfPurchasedClubs() {
-		int num = 0;
+		int purchased = 0;
 		foreach (ClubInfo info in PlayerInventory.instance.clubInfoPrefabs) {
 			// The count is read from saved preferences, not from the in-memory list, so purchases
 			// that have not been saved yet are not counted. The default "Club" is never counted.
-			Club temp = new Club();
-			temp.Load(info.clubName);
-			if (temp.isPurchased) {
-				if(temp.name != "Club")num++;
+			Club club = new Club();
+			club.Load(info.clubName);
+			if (club.isPurchased) {
+				if(club.name != "Club")purchased++;
 			}
 		}
-		return num;
+		return purchased;
 	}
 	
 	/* SEALS */
@@ -975,17 +975,17 @@ public class PlayerInventory :  MonoBehaviour {
 	}
 	
 	public int GetNumberOfPurchasedSeals() {
-		int num = 0;
+		int purchased = 0;
 		foreach (SealInfo info in sealInfoPrefabs) {
-			Seal temp = new Seal();
-			temp.Load(info.sealName);
-			if (temp.isPurchased) {
+			Seal seal = new Seal();
+			seal.Load(info.sealName);
+			if (seal.isPurchased) {
 				// The count is read from saved preferences. The default "LTF" seal is never
 				// counted.
-				if(temp.name != "LTF")num++;
+				if(seal.name != "LTF")purchased++;
 			}
 		}
-		return num;
+		return purchased;
 	}
 	
 	public List<Unlock> CheckForNewUnlocks() {
@@ -1142,11 +1142,11 @@ public class PlayerInventory :  MonoBehaviour {
 	}
 	
 	public int GetNumberOfUpgrades() {
-		int num = 0;
+		int levels = 0;
 		foreach (UpgradeItemType type in upgradeNameDict.Keys) {
-			num += GetUpgradeLevel(type);
+			levels += GetUpgradeLevel(type);
 		}
-		return num;
+		return levels;
 	}
 	
 	public float GetClubModifierX() {
