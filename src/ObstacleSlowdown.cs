@@ -19,7 +19,9 @@ public class ObstacleSlowdown : MonoBehaviour
 	private void OnTriggerEnter(Collider other)
 	{
 		BabySeal seal = other.gameObject.GetComponent<BabySeal>();
-		if (seal == null)
+		// A dead seal, still skidding, triggers nothing, as in Obstacle: the wall sequence would
+		// open the end screen a second time, after the run was reset to 0 m.
+		if (seal == null || seal.isDead)
 		{
 			return;
 		}
